@@ -1,0 +1,11 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace LandSurveyWpf.General
+{
+    public interface ISplashScreen
+    {
+        void AddMessage(string message);
+        void LoadComplete();
+    }
+}
