@@ -1,6 +1,6 @@
 using LandSurveyCal;
-using LandSurveyCal.AppCustomClasses;
-using LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppReportClasses;
 using LandSurveyUil;
 using System;
 using System.Collections.Generic;

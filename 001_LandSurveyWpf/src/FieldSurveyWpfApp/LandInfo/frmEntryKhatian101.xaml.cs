@@ -17,8 +17,8 @@ using static LandSurveyUil.uimLisGeneral;
 using static LandSurveyUil.uimLisLandInfo;
 
 using LandSurveyCal;
-using LandSurveyCal.AppCustomClasses;
-using LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppReportClasses;
 
 using System.Data.SqlClient;
 

@@ -94,8 +94,8 @@ namespace LandSurveyWpf.LandInfo
                     rptDataSet = WpfProcessClass.GetLmsDataSet(tmpParams);
                     if (rptDataSet == null) return;
 
-                    List<RptKhatian1a> rptKhatian1a1 = rptDataSet.Tables[0].DataTableToList<RptKhatian1a>().ToList();
-                    List<RptKhatian1b> rptKhatian1b1 = rptDataSet.Tables[1].DataTableToList<RptKhatian1b>().ToList();
+                    List<RptKhatian1a> rptKhatian1a1 = AppCustomFunctions.DataTableToList<RptKhatian1a>(rptDataSet.Tables[0]).ToList();
+                    List<RptKhatian1b> rptKhatian1b1 = AppCustomFunctions.DataTableToList<RptKhatian1b>(rptDataSet.Tables[1]).ToList();
 
                     var rptTitleInfo = WpfProcessClass.GetRptGenInfo();
                     rptTitleInfo[0].RptParVal1 = "খতিয়ান নং - " + rptKhatian1b1[0].pkhtnum.Trim() + (rptKhatian1b1[0].pkhtnum.Trim().Length > 0 ? " (" : "") + AppCustomFunctions.UnicodeNumEng2Ban(khatnum1) + (rptKhatian1b1[0].pkhtnum.Trim().Length > 0 ? ")" : "");
@@ -178,9 +178,9 @@ namespace LandSurveyWpf.LandInfo
                     rptDataSet = WpfProcessClass.GetLmsDataSet(tmpParams);
                     if (rptDataSet == null) return;
 
-                    List<RptKhatDraftOwner1> rptKhatDraftOwner11 = rptDataSet.Tables[0].DataTableToList<RptKhatDraftOwner1>().ToList();
-                    List<RptKhatDraftPlot1> rptKhatDraftPlot11 = rptDataSet.Tables[1].DataTableToList<RptKhatDraftPlot1>().ToList();
-                    List<RptKhatDraftMain1b> rptKhatDraftMain1b1 = rptDataSet.Tables[2].DataTableToList<RptKhatDraftMain1b>().ToList();
+                    List<RptKhatDraftOwner1> rptKhatDraftOwner11 = AppCustomFunctions.DataTableToList<RptKhatDraftOwner1>(rptDataSet.Tables[0]).ToList();
+                    List<RptKhatDraftPlot1> rptKhatDraftPlot11 = AppCustomFunctions.DataTableToList<RptKhatDraftPlot1>(rptDataSet.Tables[1]).ToList();
+                    List<RptKhatDraftMain1b> rptKhatDraftMain1b1 = AppCustomFunctions.DataTableToList<RptKhatDraftMain1b>(rptDataSet.Tables[2]).ToList();
 
                     List<object> rptDataList1 = new List<object>() { rptKhatDraftOwner11, rptKhatDraftPlot11, rptKhatDraftMain1b1 };
 
@@ -306,7 +306,7 @@ namespace LandSurveyWpf.LandInfo
                 if (tmpDs1 == null) return;
 
                 // Set output into required list object
-                MapSheetInfoList1 = tmpDs1.Tables[1].DataTableToList<MapSheetInfoList>().ToList();
+                MapSheetInfoList1 = AppCustomFunctions.DataTableToList<MapSheetInfoList>(tmpDs1.Tables[1]).ToList();
             }
             catch (Exception ex1)
             {
@@ -378,7 +378,7 @@ namespace LandSurveyWpf.LandInfo
             if (tmpDs1 == null) return;
 
             // Set output into required list object
-            SurveyThanaAreaList = tmpDs1.Tables[0].DataTableToList<AreaListViewItem>().ToList();
+            SurveyThanaAreaList = AppCustomFunctions.DataTableToList<AreaListViewItem>(tmpDs1.Tables[0]).ToList();
         }
 
         private void autoSheetSearch_ContextMenu_MouseClick(object sender, RoutedEventArgs e)

@@ -7,7 +7,7 @@ using System.Windows;
 using System;
 using System.Windows.Input;
 using LandSurveyWpf.UserControls;
-using LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppCustomClasses;
 using LandSurveyCal;
 using System.Collections.ObjectModel;
 using System.Linq;

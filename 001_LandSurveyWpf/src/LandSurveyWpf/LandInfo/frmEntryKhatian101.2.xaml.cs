@@ -1,7 +1,7 @@
-using LandSurveyUil.uimLisLandInfo;
+using static LandSurveyUil.uimLisLandInfo;
 using LandSurveyCal;
-using LandSurveyCal.AppCustomClasses;
-using LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppReportClasses;
 using LandSurveyDal.setLisLandInfo;
 
 using System;

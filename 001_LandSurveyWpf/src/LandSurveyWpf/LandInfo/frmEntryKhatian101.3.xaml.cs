@@ -9,8 +9,8 @@ using System.Windows.Controls;
 using Xceed.Wpf.Toolkit;
 using LandSurveyUil;
 using LandSurveyCal;
-using LandSurveyCal.AppReportClasses;
-using LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppCustomClasses;
 using LandSurveyWpf.UserControls;
 using MessageBox = Xceed.Wpf.Toolkit.MessageBox;
 

@@ -9,7 +9,7 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 
 using LandSurveyCal;
-using LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppCustomClasses;
 using LandSurveyDal;
 using LandSurveyUil;
 using static LandSurveyUil.uimLisGeneral;

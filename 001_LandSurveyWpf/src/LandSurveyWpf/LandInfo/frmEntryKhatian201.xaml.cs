@@ -11,13 +11,13 @@ using System.Windows.Input;
 using LandSurveyWpf.UserControls;
 using Xceed.Wpf.Toolkit;
 using LandSurveyCal;
-using LandSurveyCal.AppCustomClasses.UserInterfaceAuth;
+using static LandSurveyCal.AppCustomClasses.UserInterfaceAuth;
 using LandSurveyCal.AppProcedures;
 using LandSurveyUil;
 using static LandSurveyUil.uimLisGeneral;
 using static LandSurveyUil.uimLisLandInfo;
-using LandSurveyCal.AppReportClasses;
-using LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppCustomClasses;
 using MessageBox = Xceed.Wpf.Toolkit.MessageBox;
 
 namespace LandSurveyWpf.LandInfo

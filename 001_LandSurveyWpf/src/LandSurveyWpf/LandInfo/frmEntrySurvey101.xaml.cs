@@ -1,5 +1,5 @@
-using LandSurveyCal.AppCustomClasses;
-using LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppReportClasses;
 using LandSurveyRpt.LandInfo;
 using LandSurveyUil;
 using System;

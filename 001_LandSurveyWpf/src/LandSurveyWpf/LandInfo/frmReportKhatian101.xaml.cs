@@ -7,12 +7,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.ComponentModel;
-using LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppReportClasses;
 using LandSurveyWpf.UserControls;
 using LandSurveyUil;
 using static LandSurveyUil.uimLisGeneral;
 using static LandSurveyUil.uimLisLandInfo;
-using LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppCustomClasses;
 namespace LandSurveyWpf.LandInfo
 {
     public partial class frmReportKhatian101 : UserControl

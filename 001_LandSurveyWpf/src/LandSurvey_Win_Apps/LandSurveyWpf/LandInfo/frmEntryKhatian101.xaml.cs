@@ -10,10 +10,10 @@ using System.Threading;
 using Microsoft.WindowsAPICodePack.Dialogs;
 
 using LandSurveyCal;
-using LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppReportClasses;
 using LandSurveyCal.AppDataClasses;
-using LandSurveyCal.AppCustomClasses;
-using LandSurveyCal.AppCustomClasses.UserInterfaceAuth;
+using static LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppCustomClasses.UserInterfaceAuth;
 
 
 using LandSurveyUil;

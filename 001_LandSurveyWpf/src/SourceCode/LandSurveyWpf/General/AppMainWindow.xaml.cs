@@ -1,5 +1,5 @@
 using LandSurveyCal;
-using LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppCustomClasses;
 using LandSurveyDal;
 using LandSurveyUil;
 using LandSurveyWpf.AppCode;

@@ -3,7 +3,7 @@ namespace LandSurveyWpf.LandSurveyService1 {
     using System.Threading.Tasks;
     using System.CodeDom.Compiler;
     using System.ServiceModel;
-    using LandSurveyCal.AppCustomClasses;
+    using static LandSurveyCal.AppCustomClasses;
     
     
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

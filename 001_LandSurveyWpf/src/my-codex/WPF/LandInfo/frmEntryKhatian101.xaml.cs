@@ -1,6 +1,6 @@
 using LandSurveyCal;
 using LandSurveyCal.JsonClasses;
-using LandSurveyUil.uimLisLandInfo;
+using static LandSurveyUil.uimLisLandInfo;
 using LandSurveyUil.uimLisSetupInfo;
 using System;
 using System.Collections.Generic;

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using LandSurveyCal;
-using LandSurveyCal.AppCustomClasses;
-using LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppReportClasses;
 
 namespace LandSurveyUil
 {

@@ -9,10 +9,10 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using Xceed.Wpf.Toolkit;
 using LandSurveyCal;
-using LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppCustomClasses;
 using static LandSurveyUil.uimLisLandInfo;
 using System.Windows.Markup;
-using LandSurveyCal.AppReportClasses;
+using static LandSurveyCal.AppReportClasses;
 using LandSurveyRpt.LandInfo;
 
 namespace LandSurveyWpf.LandInfo
@@ -166,7 +166,7 @@ namespace LandSurveyWpf.LandInfo
             // Get information from combo box
             string rsnum1 = cmbRSNum.SelectedValue.ToString();
             string unitcod1 = autoMouzaSearch.SelectedValue.ToString();
-            string khtnum1 = ((TextBox)txtKhtNum).Text.Trim().UnicodeNumBan2Eng();
+            string khtnum1 = AppCustomFunctions.UnicodeNumBan2Eng(((TextBox)txtKhtNum).Text.Trim());
             string rptName1 = ((ComboBoxItem)cmbRptName.SelectedItem).Tag.ToString();
             string rptsrt1 = ((ComboBoxItem)cmbRptName.SelectedItem).Uid.ToString();
             if (rptName1 == "KHATLIST")
@@ -293,9 +293,9 @@ namespace LandSurveyWpf.LandInfo
             khtnum1 = khtnum1.Trim();
             plotnum1 = plotnum1.Trim();
             khtnum1 = khtnum1.Length > 0 ? khtnum1.Substring(0, khtnum1.Length - 2) : khtnum1;
-            khtnum1 = khtnum1.UnicodeNumEng2Ban();
+            khtnum1 = AppCustomFunctions.UnicodeNumEng2Ban(khtnum1);
             plotnum1 = plotnum1.Length > 0 ? plotnum1.Substring(0, plotnum1.Length - 2) : plotnum1;
-            plotnum1 = plotnum1.UnicodeNumEng2Ban();
+            plotnum1 = AppCustomFunctions.UnicodeNumEng2Ban(plotnum1);
             List<ReportGeneralInfo> rptgen1 = WpfProcessClass.GetRptGenInfo();
             rptgen1[0].RptParVal1 = "জরিপের নাম : " + this.cmbRSNum.Text.Trim().Trim() + ", বিভাগ : " + this.lblDiviName.Content.ToString().Trim() +
                 ", জেলা : " + this.autoDistSearch.Text.Trim() + ", থানা : " + this.autoThanaSearch.Text.Trim() + ", মৌজা : " + this.autoMouzaSearch.Text.Trim();

@@ -11,13 +11,13 @@ using System.Collections.ObjectModel;
 using Xceed.Wpf.Toolkit;
 using Microsoft.Reporting.WinForms;
 using LandSurveyCal;
-using LandSurveyCal.AppCustomClasses;
+using static LandSurveyCal.AppCustomClasses;
 using LandSurveyUil;
 using LandSurveyRpt.General;
 using static LandSurveyCal.AppCustomFunctions;
 using MessageBox = Xceed.Wpf.Toolkit.MessageBox;
 
-using LandSurveyCal.AppCustomClasses.UserInterfaceAuth;
+using static LandSurveyCal.AppCustomClasses.UserInterfaceAuth;
 
 
 namespace LandSurveyWpf.General
