@@ -7,4 +7,5 @@ if ! bash scripts/db.sh status; then trap 'bash scripts/db.sh stop' EXIT; fi
 bash scripts/db.sh start
 export LANDSURVEY_DB="$(bash scripts/db.sh connstr)"
 dotnet build LandSurvey.sln -c Release
+bash scripts/service.sh install
 dotnet test tests/LandSurvey.Tests/LandSurvey.Tests.csproj -c Release --no-build
