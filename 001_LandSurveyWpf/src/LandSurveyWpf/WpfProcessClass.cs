@@ -258,31 +258,31 @@ namespace LandSurveyWpf
 
         public static void GetDivisionDistrictThanaList()
         {
-            ProcessAccessParams sp1 = uimGen1.SetParamAreaInfCodeBook(comcod: CompInfList[0].comcod, divcod: "%", lvlcod: "1");
+            ProcessAccessParams sp1 = uimGen1.SetParamAreaInfCodeBook(CompCode: CompInfList[0].comcod, AreaManinGroup1: "%", AreaLevel1: "1");
             DataSet ds1 = GetLmsDataSet(sp1, "CLASS");
             if (ds1 == null)
                 return;
             DivisionAreaList = LandSurveyCal.AppCustomFunctions.DataTableToList<uimLisGeneral.AreaListViewItem>(ds1.Tables[0]);
 
-            sp1 = uimGen1.SetParamAreaInfCodeBook(comcod: CompInfList[0].comcod, divcod: "%", lvlcod: "2");
+            sp1 = uimGen1.SetParamAreaInfCodeBook(CompCode: CompInfList[0].comcod, AreaManinGroup1: "%", AreaLevel1: "2");
             ds1 = GetLmsDataSet(sp1, "CLASS");
             if (ds1 == null)
                 return;
             DistrictAreaList = LandSurveyCal.AppCustomFunctions.DataTableToList<uimLisGeneral.AreaListViewItem>(ds1.Tables[0]);
 
-            sp1 = uimGen1.SetParamAreaInfCodeBook(comcod: CompInfList[0].comcod, divcod: "%", lvlcod: "3");
+            sp1 = uimGen1.SetParamAreaInfCodeBook(CompCode: CompInfList[0].comcod, AreaManinGroup1: "%", AreaLevel1: "3");
             ds1 = GetLmsDataSet(sp1, "CLASS");
             if (ds1 == null)
                 return;
             ThanaAreaList = LandSurveyCal.AppCustomFunctions.DataTableToList<uimLisGeneral.AreaListViewItem>(ds1.Tables[0]);
 
-            sp1 = uimGen1.SetParamLandTypeCodeBook(comcod: CompInfList[0].comcod);
+            sp1 = uimGen1.SetParamLandTypeCodeBook(CompCode: CompInfList[0].comcod);
             ds1 = GetLmsDataSet(sp1, "CLASS");
             if (ds1 == null)
                 return;
             LandTypeCategoryList = LandSurveyCal.AppCustomFunctions.DataTableToList<uimLisGeneral.LandTypeListViewItem>(ds1.Tables[0]);
 
-            sp1 = uimGen1.SetParamLandUseCodeBook(comcod: CompInfList[0].comcod);
+            sp1 = uimGen1.SetParamLandUseCodeBook(CompCode: CompInfList[0].comcod);
             ds1 = GetLmsDataSet(sp1, "CLASS");
             if (ds1 == null)
                 return;
@@ -296,7 +296,7 @@ namespace LandSurveyWpf
                 return;
             if (SignedInUserList == null)
             {
-                ProcessAccessParams sp1 = uimGen1.SetParamSignIn(comcod: CompInfList[0].comcod, SignInName: SignInName, hcPass: hcPass, TerminalID: TerminalID, newPass1: newPass1, newPass2: newPass2);
+                ProcessAccessParams sp1 = uimGen1.SetParamSignIn(CompCode: CompInfList[0].comcod, SignInName: SignInName, hcPass: hcPass, TerminalID: TerminalID, newPass1: newPass1, newPass2: newPass2);
                 DataSet ds1 = GetLmsDataSet(sp1, "CLASS");
                 if (ds1 == null)
                     return;
@@ -368,13 +368,13 @@ namespace LandSurveyWpf
             logtrm1 = (logtrm1.Trim().Length == 0 ? System.Environment.MachineName.ToString().Trim().ToUpper() : logtrm1);
             logses1 = (logses1.Trim().Length == 0 ? "[NONE]" : logses1);
             ProcessAccessParams sp1 = uimGen1.SetParamUpdateUserLog
-                              (comcod: CompInfList[0].comcod,
-                              logbyid: logbyid1,
-                              logses: logses1,
-                              logtrm: logtrm1,
-                              trnnum: trnnum1,
-                              logref: logref1,
-                              logdata: logdata1                              
+                              (CompCode: CompInfList[0].comcod,
+                              logbyid1a: logbyid1,
+                              logses1a: logses1,
+                              logtrm1a: logtrm1,
+                              trnnum1a: trnnum1,
+                              logref1a: logref1,
+                              logdata1a: logdata1                              
                               );
             DataSet ds1 = GetLmsDataSet(sp1, "CLASS");
             return ds1;

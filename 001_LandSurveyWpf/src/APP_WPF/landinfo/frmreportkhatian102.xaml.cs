@@ -691,7 +691,7 @@ namespace LandSurveyWpf.LandInfo
             {
                 case "KHATIAN":
 
-                    processAccessParams = uimLinf1.SetParamPrintKhatianInfo(WpfProcessClass.AppComCode, rsnum1, unitcod1, khatnum1, rpttype1: "STANDARD");
+                    processAccessParams = uimLinf1.SetParamPrintKhatianInfo(WpfProcessClass.AppComCode, rsnum1, unitcod1, khatnum1, _printtype1: "STANDARD");
                     ResultDataSet = WpfProcessClass.GetLmsDataSet(processAccessParams, "CLASS");
                     if (ResultDataSet == null)
                         return;
@@ -736,16 +736,16 @@ namespace LandSurveyWpf.LandInfo
 
                     if (ResultDataSet.Tables[2].Rows.Count > 0)
                         Rpt1gen[0].RptParVal3 = ResultDataSet.Tables[2].Rows[0]["usrname"].ToString().Trim()
-                            + (Rpt1gen[0].RptParVal3.Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[2].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
+                            + (ResultDataSet.Tables[2].Rows[0]["usrname"].ToString().Trim().Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[2].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
 
                     if (ResultDataSet.Tables[3].Rows.Count > 0)
                         Rpt1gen[0].RptParVal4 = ResultDataSet.Tables[3].Rows[0]["usrname"].ToString().Trim()
-                            + (Rpt1gen[0].RptParVal4.Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[3].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
+                            + (ResultDataSet.Tables[3].Rows[0]["usrname"].ToString().Trim().Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[3].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
 
                     if (ResultDataSet.Tables[4].Rows.Count > 0)
                         if (ResultDataSet.Tables[2].Rows.Count == 0 && ResultDataSet.Tables[3].Rows.Count == 0 && objlist1b[0].khtstatus.Contains("তসদিক স্তর"))
                             Rpt1gen[0].RptParVal4 = ResultDataSet.Tables[4].Rows[0]["usrname"].ToString().Trim()
-                            + (Rpt1gen[0].RptParVal4.Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[4].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
+                            + (ResultDataSet.Tables[4].Rows[0]["usrname"].ToString().Trim().Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[4].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
 
                     //-----------------------
 
@@ -758,25 +758,25 @@ namespace LandSurveyWpf.LandInfo
                     
                     if (ResultDataSet.Tables[5].Rows.Count > 0)
                         Rpt1gen[0].RptParVal6 = ResultDataSet.Tables[5].Rows[0]["usrname"].ToString().Trim()
-                            + (Rpt1gen[0].RptParVal6.Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[5].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
+                            + (ResultDataSet.Tables[5].Rows[0]["usrname"].ToString().Trim().Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[5].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
 
                     if (ResultDataSet.Tables[4].Rows.Count > 0)
                         if (ResultDataSet.Tables[2].Rows.Count == 0 && ResultDataSet.Tables[3].Rows.Count == 0
                             && ResultDataSet.Tables[5].Rows.Count == 0 && objlist1b[0].khtstatus.Contains("আপত্তি স্তর"))
                             Rpt1gen[0].RptParVal6 = ResultDataSet.Tables[4].Rows[0]["usrname"].ToString().Trim()
-                            + (Rpt1gen[0].RptParVal6.Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[4].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
+                            + (ResultDataSet.Tables[4].Rows[0]["usrname"].ToString().Trim().Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[4].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
 
                     //-----------------------
 
                     if (ResultDataSet.Tables[6].Rows.Count > 0)
                             Rpt1gen[0].RptParVal7 = ResultDataSet.Tables[6].Rows[0]["usrname"].ToString().Trim()
-                            + (Rpt1gen[0].RptParVal7.Length < 40 ? "\n" : ", ") + "তাং-" + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[6].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
+                            + (ResultDataSet.Tables[6].Rows[0]["usrname"].ToString().Trim().Length < 40 ? "\n" : ", ") + "তাং-" + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[6].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
 
                     if (ResultDataSet.Tables[4].Rows.Count > 0)
                         if (ResultDataSet.Tables[2].Rows.Count == 0 && ResultDataSet.Tables[3].Rows.Count == 0 && ResultDataSet.Tables[5].Rows.Count == 0
                             && ResultDataSet.Tables[6].Rows.Count == 0 && objlist1b[0].khtstatus.Contains("আপীল স্তর"))
                             Rpt1gen[0].RptParVal7 = ResultDataSet.Tables[4].Rows[0]["usrname"].ToString().Trim()
-                            + (Rpt1gen[0].RptParVal7.Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[4].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
+                            + (ResultDataSet.Tables[4].Rows[0]["usrname"].ToString().Trim().Length < 40 ? "\n" : ", ") + "তাং- " + AppCustomFunctions.UnicodeNumEng2Ban(Convert.ToDateTime(ResultDataSet.Tables[4].Rows[0]["rowtime"]).ToString("dd/MM/yyyy HH:mm"));
 
                     //-----------------------
 
@@ -789,7 +789,7 @@ namespace LandSurveyWpf.LandInfo
                     break;
 
                 case "DRAFTKHATIAN":
-                    processAccessParams = uimLinf1.SetParamPrintKhatianInfo(WpfProcessClass.AppComCode, rsnum1, unitcod1, khatnum1, rpttype1: "DRAFT");
+                    processAccessParams = uimLinf1.SetParamPrintKhatianInfo(WpfProcessClass.AppComCode, rsnum1, unitcod1, khatnum1, _printtype1: "DRAFT");
                     ResultDataSet = WpfProcessClass.GetLmsDataSet(processAccessParams, "CLASS");
                     if (ResultDataSet == null) { return; }
 

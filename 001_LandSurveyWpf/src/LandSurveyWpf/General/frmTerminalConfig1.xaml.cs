@@ -1,4 +1,3 @@
-using LandSurveyCal.AppPublicClasses;
 using LandSurveyUil;
 using System.Windows.Controls;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using static LandSurveyUil.uimLisLandInfo;
 using LandSurveyCal;
 using static LandSurveyCal.AppCustomClasses;
 using static LandSurveyCal.AppReportClasses;
-using LandSurveyDal.setLisLandInfo;
 
 using System;
 using System.Collections.Generic;

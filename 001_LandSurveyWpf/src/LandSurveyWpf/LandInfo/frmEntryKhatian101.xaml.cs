@@ -17,7 +17,6 @@ using static LandSurveyUil.uimLisLandInfo;
 
 using System.Linq.Expressions;
 using Xceed.Wpf.Toolkit;
-using Xceed.Wpf.Toolkit.Core;
 using System.Reflection;
 using System.Windows.Documents;
 using LandSurveyWpf.UserControls;

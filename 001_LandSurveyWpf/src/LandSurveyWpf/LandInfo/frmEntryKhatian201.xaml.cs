@@ -12,7 +12,6 @@ using LandSurveyWpf.UserControls;
 using Xceed.Wpf.Toolkit;
 using LandSurveyCal;
 using static LandSurveyCal.AppCustomClasses.UserInterfaceAuth;
-using LandSurveyCal.AppProcedures;
 using LandSurveyUil;
 using static LandSurveyUil.uimLisGeneral;
 using static LandSurveyUil.uimLisLandInfo;

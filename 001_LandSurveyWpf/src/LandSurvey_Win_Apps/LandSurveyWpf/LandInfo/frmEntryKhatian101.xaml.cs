@@ -11,7 +11,6 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 
 using LandSurveyCal;
 using static LandSurveyCal.AppReportClasses;
-using LandSurveyCal.AppDataClasses;
 using static LandSurveyCal.AppCustomClasses;
 using static LandSurveyCal.AppCustomClasses.UserInterfaceAuth;
 

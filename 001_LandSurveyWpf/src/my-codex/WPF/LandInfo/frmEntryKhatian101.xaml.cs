@@ -1,7 +1,5 @@
 using LandSurveyCal;
-using LandSurveyCal.JsonClasses;
 using static LandSurveyUil.uimLisLandInfo;
-using LandSurveyUil.uimLisSetupInfo;
 using System;
 using System.Collections.Generic;
 using System.Data;
