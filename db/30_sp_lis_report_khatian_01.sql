@@ -100,6 +100,95 @@ BEGIN
            dbo.fn_num_e2b(khtnum) AS khtnumb, IFNULL(NULLIF(khtstatus, ''), 'এন্ট্রিকৃত') AS khtrmrks
       FROM dbo_lis.khtinf WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02
      ORDER BY khtnume;
+
+  ELSEIF p_procid = 'INDKHATIANINF01' THEN
+    -- parm01 rsnum, parm02 mouza, parm03 khtnum (parm04 sheet or 'VIEWONLY' is not a filter); T0 header (no row: new
+    -- khatian), T1 plots (kriuse / nkriuse / luname from lucode), T2 owners
+    IF NOT EXISTS (SELECT 1 FROM dbo_lis.rsmouza WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02) THEN
+      SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'এই মৌজাটি নির্বাচিত জরিপের অন্তর্ভূক্ত নয়।';
+    END IF;
+    SELECT comcod, rsnum, unitcod, khtnum, ekhtnum, pkhtnum, shetnum, ltcode, kremark, khtstatus, khtver, usrid, usrses,
+           termid, rowid, rowtime
+      FROM dbo_lis.khtinf WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND khtnum = p_03;
+    SELECT p.rsnum, p.unitcod, p.khtnum, CAST(p.slnum AS CHAR) AS slnum, p.pltnum,
+           IF(p.lutype = 'কৃষি', IFNULL(l.luname, ''), '') AS kriuse, IF(p.lutype = 'অকৃষি', IFNULL(l.luname, ''), '') AS nkriuse,
+           p.lutype, p.lucode, IFNULL(l.luname, '') AS luname, p.tpltarea, p.khtshare, p.kpltarea, p.kpltrmrk, p.skhtnum,
+           p.spltnum, p.cpltnum
+      FROM dbo_lis.khtplot p LEFT JOIN dbo.landuse l ON l.comcod = p.comcod AND l.lucode = p.lucode
+     WHERE p.comcod = p_comcod AND p.rsnum = p_01 AND p.unitcod = p_02 AND p.khtnum = p_03 ORDER BY p.slnum;
+    SELECT rsnum, unitcod, khtnum, CAST(ownrgrp AS CHAR) AS ownrgrp, CAST(ownrnum AS CHAR) AS ownrnum, ownname, gender,
+           nidnum, bregnum, fathernam, mothernam, spousenam, phone01, address01, ownrarea
+      FROM dbo_lis.khtowner WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND khtnum = p_03
+     ORDER BY ownrgrp, ownrnum;
+
+  ELSEIF p_procid = 'INDKHATIANRMRK01' THEN
+    -- the khatian's remarks: the current one and each other one its backups kept, newest first
+    SELECT khtstatus, kremark, rowtime FROM dbo_lis.khtinf
+     WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND khtnum = p_03
+    UNION
+    SELECT khtstatus, kremark, MIN(rowtime) FROM dbo_lis.khtbkp
+     WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND khtnum = p_03 AND kremark <> ''
+     GROUP BY khtstatus, kremark
+     ORDER BY rowtime DESC;
+
+  ELSEIF p_procid = 'INDKHATIANBKPS01' THEN
+    -- T0 the current header (curkhtver: its stage); T1..T3 for each earlier stage (khtver 0..4) the last backup taken
+    -- in it, i.e. the khatian as that stage left it: header, plots, owners
+    SELECT comcod, rsnum, unitcod, khtnum, ekhtnum, pkhtnum, shetnum, kremark, khtstatus, usrid, usrses, termid, rowid,
+           rowtime, khtver AS curkhtver
+      FROM dbo_lis.khtinf WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND khtnum = p_03;
+    CREATE OR REPLACE TEMPORARY TABLE tmp_kb AS
+    SELECT MAX(b.bkpsl) AS bkpsl FROM dbo_lis.khtbkp b
+      JOIN dbo_lis.khtinf k ON k.comcod = b.comcod AND k.rsnum = b.rsnum AND k.unitcod = b.unitcod AND k.khtnum = b.khtnum
+     WHERE b.comcod = p_comcod AND b.rsnum = p_01 AND b.unitcod = p_02 AND b.khtnum = p_03 AND b.khtver < k.khtver
+     GROUP BY b.khtver;
+    SELECT b.comcod, b.rsnum, b.unitcod, b.khtnum, b.khtver, b.ltcode, IFNULL(lt.ltname, '') AS ltname, b.kremark,
+           b.khtstatus, b.usrid, b.usrses, b.termid, b.bkpsl AS rowid, b.rowtime
+      FROM tmp_kb t JOIN dbo_lis.khtbkp b ON b.bkpsl = t.bkpsl
+      LEFT JOIN dbo.landtype lt ON lt.comcod = b.comcod AND lt.ltcode = b.ltcode ORDER BY b.khtver;
+    SELECT b.khtver, b.rsnum, b.unitcod, b.khtnum, CAST(p.slnum AS CHAR) AS slnum, p.pltnum,
+           IF(p.lutype = 'কৃষি', IFNULL(l.luname, ''), '') AS kriuse, IF(p.lutype = 'অকৃষি', IFNULL(l.luname, ''), '') AS nkriuse,
+           p.lutype, p.lucode, IFNULL(l.luname, '') AS luname, p.tpltarea, p.khtshare, p.kpltarea, p.kpltrmrk, p.skhtnum,
+           p.spltnum, p.cpltnum, b.khtstatus
+      FROM tmp_kb t JOIN dbo_lis.khtbkp b ON b.bkpsl = t.bkpsl JOIN dbo_lis.khtbkpplot p ON p.bkpsl = b.bkpsl
+      LEFT JOIN dbo.landuse l ON l.comcod = b.comcod AND l.lucode = p.lucode ORDER BY b.khtver, p.slnum;
+    SELECT b.khtver, b.rsnum, b.unitcod, b.khtnum, CAST(o.ownrgrp AS CHAR) AS ownrgrp, CAST(o.ownrnum AS CHAR) AS ownrnum,
+           o.ownname, o.gender, o.nidnum, o.bregnum, o.fathernam, o.mothernam, o.spousenam, o.phone01, o.address01,
+           o.ownrarea, b.khtstatus
+      FROM tmp_kb t JOIN dbo_lis.khtbkp b ON b.bkpsl = t.bkpsl JOIN dbo_lis.khtbkpowner o ON o.bkpsl = b.bkpsl
+     ORDER BY b.khtver, o.ownrgrp, o.ownrnum;
+    DROP TEMPORARY TABLE tmp_kb;
+
+  ELSEIF p_procid = 'INDKHATIANDATA1' THEN
+    -- the khatian's last backup: T0 its header, T1 plots, T2 owners
+    CREATE OR REPLACE TEMPORARY TABLE tmp_kb AS
+    SELECT MAX(bkpsl) AS bkpsl FROM dbo_lis.khtbkp WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND khtnum = p_03
+    HAVING MAX(bkpsl) IS NOT NULL;
+    SELECT b.comcod, b.rsnum, b.unitcod, b.khtnum, b.khtver, b.shetnum, b.ltcode, b.kremark, b.khtstatus, b.rowtime
+      FROM tmp_kb t JOIN dbo_lis.khtbkp b ON b.bkpsl = t.bkpsl;
+    SELECT b.rsnum, b.unitcod, b.khtnum, CAST(p.slnum AS CHAR) AS slnum, p.pltnum,
+           IF(p.lutype = 'কৃষি', IFNULL(l.luname, ''), '') AS kriuse, IF(p.lutype = 'অকৃষি', IFNULL(l.luname, ''), '') AS nkriuse,
+           p.lutype, p.lucode, IFNULL(l.luname, '') AS luname, p.tpltarea, p.khtshare, p.kpltarea, p.kpltrmrk, p.skhtnum,
+           p.spltnum, p.cpltnum
+      FROM tmp_kb t JOIN dbo_lis.khtbkp b ON b.bkpsl = t.bkpsl JOIN dbo_lis.khtbkpplot p ON p.bkpsl = b.bkpsl
+      LEFT JOIN dbo.landuse l ON l.comcod = b.comcod AND l.lucode = p.lucode ORDER BY p.slnum;
+    SELECT b.rsnum, b.unitcod, b.khtnum, CAST(o.ownrgrp AS CHAR) AS ownrgrp, CAST(o.ownrnum AS CHAR) AS ownrnum, o.ownname,
+           o.gender, o.nidnum, o.bregnum, o.fathernam, o.mothernam, o.spousenam, o.phone01, o.address01, o.ownrarea
+      FROM tmp_kb t JOIN dbo_lis.khtbkp b ON b.bkpsl = t.bkpsl JOIN dbo_lis.khtbkpowner o ON o.bkpsl = b.bkpsl
+     ORDER BY o.ownrgrp, o.ownrnum;
+    DROP TEMPORARY TABLE tmp_kb;
+
+  ELSEIF p_procid = 'INDKHATOWNERINF01' THEN
+    -- owners of khatian parm03, to copy into the khatian on screen
+    IF NOT EXISTS (SELECT 1 FROM dbo_lis.khtinf WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND khtnum = p_03) THEN
+      SET v_msg = CONCAT('খতিয়ান নম্বর - ', dbo.fn_num_e2b(IFNULL(p_03, '')), ' তথ্যভান্ডারে পাওয়া যায় নাই।');
+      SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = v_msg;
+    END IF;
+    SELECT rsnum, unitcod, khtnum, CAST(ownrgrp AS CHAR) AS ownrgrp, CAST(ownrnum AS CHAR) AS ownrnum, ownname, gender,
+           nidnum, bregnum, fathernam, mothernam, spousenam, phone01, address01, ownrarea
+      FROM dbo_lis.khtowner WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND khtnum = p_03
+     ORDER BY ownrgrp, ownrnum;
+
   -- ELSEIF p_procid = '...' THEN
   ELSE
     SET v_msg = CONCAT('ProcID ', IFNULL(p_procid, 'NULL'), ' is not held by dbo_lis.SP_LIS_REPORT_KHATIAN_01');
