@@ -8,6 +8,7 @@ using LandSurveyCal;
 using LandSurveyUil;
 using Newtonsoft.Json;
 using Xunit;
+using static LandSurvey.Tests.DbFixture;
 using static LandSurveyCal.AppCustomClasses;
 using static LandSurveyCal.AppReportClasses;
 
@@ -19,22 +20,7 @@ namespace LandSurvey.Tests
         private readonly uimLisGeneral gen1 = new uimLisGeneral();
         private const string AdminPass = "0F6B1FCDE8810109BF7392902DFDB48D0E84BAA0879EF06782BBF7DFAF62604C";
 
-        // As WpfProcessClass.GetLmsDataSet: an ErrorTable fails the test with its message
-        private static DataSet Run(ProcessAccessParams pap1)
-        {
-            DataSet ds1 = DbFixture.Access.GetDataSetResult(pap1);
-            Assert.NotEmpty(ds1.Tables.Cast<DataTable>());
-            Assert.True(ds1.Tables[0].TableName != "ErrorTable", ds1.Tables[0].TableName == "ErrorTable" ? ds1.Tables[0].Rows[0]["errormessage"].ToString() : "");
-            return ds1;
-        }
 
-        private static DatabaseErrorInfo RunError(ProcessAccessParams pap1)
-        {
-            DataSet ds1 = DbFixture.Access.GetDataSetResult(pap1);
-            Assert.Single(ds1.Tables.Cast<DataTable>());
-            Assert.Equal("ErrorTable", ds1.Tables[0].TableName);
-            return AppCustomFunctions.DataTableToList<DatabaseErrorInfo>(ds1.Tables[0]).Single();
-        }
 
         [Fact]
         public void StartUpReadsGiveCompanyDocsStaffAreasAndLandCodes()

@@ -5,6 +5,7 @@ using System.Linq;
 using LandSurveyCal;
 using LandSurveyUil;
 using Xunit;
+using static LandSurvey.Tests.DbFixture;
 using static LandSurveyCal.AppCustomClasses;
 using static LandSurveyCal.AppReportClasses;
 using static LandSurveyUil.uimLisLandInfo;
@@ -21,20 +22,7 @@ namespace LandSurvey.Tests
         private const string S0 = "বুঝারত স্তর", S1 = "তসদিক স্তর", S2 = "খসড়া প্রকাশনা স্তর", S2d = "খসড়া প্রকাশনা সম্পাদিত",
             S3 = "আপত্তি স্তর", S5 = "চূড়ান্ত প্রকাশনা স্তর", S5d = "চূড়ান্ত প্রকাশনা সম্পাদিত";
 
-        private static DataSet Run(ProcessAccessParams pap1)
-        {
-            DataSet ds1 = DbFixture.Access.GetDataSetResult(pap1);
-            Assert.NotEmpty(ds1.Tables.Cast<DataTable>());
-            Assert.True(ds1.Tables[0].TableName != "ErrorTable", ds1.Tables[0].TableName == "ErrorTable" ? ds1.Tables[0].Rows[0]["errormessage"].ToString() : "");
-            return ds1;
-        }
 
-        private static string RunError(ProcessAccessParams pap1)
-        {
-            DataSet ds1 = DbFixture.Access.GetDataSetResult(pap1);
-            Assert.Equal("ErrorTable", ds1.Tables[0].TableName);
-            return AppCustomFunctions.DataTableToList<DatabaseErrorInfo>(ds1.Tables[0]).Single().errormessage;
-        }
 
         // A fresh survey holding the test mouza (the mouza is added to the area list once)
         private string NewSurvey()
@@ -103,10 +91,10 @@ namespace LandSurvey.Tests
             Assert.Equal(new[] { "করিম", "সালমা", "রহিম" }, own1.Tables[0].Rows.Cast<DataRow>().Select(r => r["ownname"].ToString()));
 
             // refusals the screens show
-            Assert.Contains("পাওয়া যায় নাই", RunError(lin1.SetParamShowKhatianOwnerInfo(DbFixture.ComCod, rs, Mouza, "99")));
-            Assert.Contains("প্রাথমিক তথ্য", RunError(lin1.SetParamForUpdateKhatianOwnerInfo(DbFixture.ComCod, rs, Mouza, "99", new List<KhatOwnerListViewItem>())));
-            Assert.Contains(S0, RunError(lin1.SetParamForUpdatePrimaryKhatianInfo(DbFixture.ComCod, rs, Mouza, "7", "1", "01", "", S1, UsrId, UsrSes, TermId)));
-            Assert.Contains("জরিপের", RunError(lin1.SetParamShowKhatianInfo(DbFixture.ComCod, "CURRENT", DbFixture.NewDigits(8), Mouza, "7", "1")));
+            Assert.Contains("পাওয়া যায় নাই", RunError(lin1.SetParamShowKhatianOwnerInfo(DbFixture.ComCod, rs, Mouza, "99")).errormessage);
+            Assert.Contains("প্রাথমিক তথ্য", RunError(lin1.SetParamForUpdateKhatianOwnerInfo(DbFixture.ComCod, rs, Mouza, "99", new List<KhatOwnerListViewItem>())).errormessage);
+            Assert.Contains(S0, RunError(lin1.SetParamForUpdatePrimaryKhatianInfo(DbFixture.ComCod, rs, Mouza, "7", "1", "01", "", S1, UsrId, UsrSes, TermId)).errormessage);
+            Assert.Contains("জরিপের", RunError(lin1.SetParamShowKhatianInfo(DbFixture.ComCod, "CURRENT", DbFixture.NewDigits(8), Mouza, "7", "1")).errormessage);
         }
 
         [Fact]
@@ -167,7 +155,7 @@ namespace LandSurvey.Tests
             var main1 = AppCustomFunctions.DataTableToList<RptKhatDraftMain1b>(ds2.Tables[2]).Single();
             Assert.Equal(("০১ - সাধারণ", "৪", S1), (main1.ltdesc, main1.khtnum, main1.khtstatus));
 
-            Assert.Contains("পাওয়া যায় নাই", RunError(lin1.SetParamPrintKhatianInfo(DbFixture.ComCod, rs, Mouza, "44", "STANDARD")));
+            Assert.Contains("পাওয়া যায় নাই", RunError(lin1.SetParamPrintKhatianInfo(DbFixture.ComCod, rs, Mouza, "44", "STANDARD")).errormessage);
         }
 
         [Fact]
@@ -188,9 +176,9 @@ namespace LandSurvey.Tests
             Assert.NotEmpty(Run(lin1.SetParamShowKhatianInfo(DbFixture.ComCod, "REMARKS", rs, Mouza, "8", "1")).Tables[0].Rows.Cast<DataRow>());
 
             // refusals: a stale status, and stage 2 which only the draft publication leaves
-            Assert.Contains(S2, RunError(Submit(rs, "8", S1, S1)));
-            Assert.Contains("প্রকাশনার মাধ্যমে", RunError(Submit(rs, "8", S2, S2)));
-            Assert.Contains("পাওয়া যায় নাই", RunError(Submit(rs, "88", S0, S0)));
+            Assert.Contains(S2, RunError(Submit(rs, "8", S1, S1)).errormessage);
+            Assert.Contains("প্রকাশনার মাধ্যমে", RunError(Submit(rs, "8", S2, S2)).errormessage);
+            Assert.Contains("পাওয়া যায় নাই", RunError(Submit(rs, "88", S0, S0)).errormessage);
         }
 
         [Fact]
@@ -208,7 +196,7 @@ namespace LandSurvey.Tests
             var renum1 = list1.Select((x, i) => new RptKhatianList1 { ekhtnum = x.khtnum, khtnum = (i + 4).ToString() }).ToList();
             Assert.Equal(new[] { "6", "9", "5" }, renum1.Select(x => x.ekhtnum));
             Assert.Contains("১ পূর্বেই", RunError(lin1.SetParamForReassignPrimaryKhatianNum(DbFixture.ComCod, rs, Mouza,
-                list1.Select((x, i) => new RptKhatianList1 { ekhtnum = x.khtnum, khtnum = (i + 1).ToString() }).ToList())));
+                list1.Select((x, i) => new RptKhatianList1 { ekhtnum = x.khtnum, khtnum = (i + 1).ToString() }).ToList())).errormessage);
             Run(lin1.SetParamForReassignPrimaryKhatianNum(DbFixture.ComCod, rs, Mouza, renum1));
 
             List<RptKhatianList1> list2 = KhatList(rs);
@@ -218,7 +206,7 @@ namespace LandSurvey.Tests
             Assert.Equal("50", Current(rs, "6").Tables[1].Rows[0]["pltnum"].ToString());                // and so do the plots
             Assert.Equal("সিস্টেম এডমিন", Run(lin1.SetParamPrintKhatianInfo(DbFixture.ComCod, rs, Mouza, "6", "STANDARD")).Tables[3].Rows[0]["usrname"].ToString());
             Assert.Equal(S2d, Run(lin1.SetParamForRsMouzaInfoList(DbFixture.ComCod, rs, Mouza.Substring(0, 6), "GENERAL")).Tables[0].Rows[0]["ursstatus"].ToString());
-            Assert.Contains("খসড়া প্রকাশনা স্তর -এ পাওয়া যায় নাই", RunError(lin1.SetParamForReassignPrimaryKhatianNum(DbFixture.ComCod, rs, Mouza, renum1)));
+            Assert.Contains("খসড়া প্রকাশনা স্তর -এ পাওয়া যায় নাই", RunError(lin1.SetParamForReassignPrimaryKhatianNum(DbFixture.ComCod, rs, Mouza, renum1)).errormessage);
 
             // objection stage opens khatian 4; khatians 5 and 6 go straight to the final publication stage
             Assert.Equal(S3, Run(Submit(rs, "4", S2d, S3)).Tables[0].Rows[0]["khtstatus"].ToString());
@@ -226,7 +214,7 @@ namespace LandSurvey.Tests
             Run(Submit(rs, "6", S2d, S2d));
             var pub1 = KhatList(rs).FindAll(x => x.khtstatus == S5);
             Assert.Equal(new[] { "5", "6" }, pub1.Select(x => x.khtnum));
-            Assert.Contains("চূড়ান্ত প্রকাশনা স্তর -এ পাওয়া যায় নাই", RunError(lin1.SetParamForKhatianFinalPublication(DbFixture.ComCod, rs, Mouza, KhatList(rs).FindAll(x => x.khtnum == "4"))));
+            Assert.Contains("চূড়ান্ত প্রকাশনা স্তর -এ পাওয়া যায় নাই", RunError(lin1.SetParamForKhatianFinalPublication(DbFixture.ComCod, rs, Mouza, KhatList(rs).FindAll(x => x.khtnum == "4"))).errormessage);
             Run(lin1.SetParamForKhatianFinalPublication(DbFixture.ComCod, rs, Mouza, pub1));
             Assert.Equal(new[] { S2d, S3, S5d, S5d }, KhatList(rs).Select(x => x.khtstatus));
         }
@@ -249,8 +237,8 @@ namespace LandSurvey.Tests
             Run(lin1.SetParamForReplaceKhatianNumber(DbFixture.ComCod, rs, Mouza, "3", "30"));
             Assert.Equal(new[] { ("1", "1"), ("4", "4"), ("30", "30") }, KhatList(rs).Select(x => (x.khtnum, x.ekhtnum)));
             Assert.Equal("মালিক 3", Current(rs, "30").Tables[2].Rows[0]["ownname"].ToString());
-            Assert.Contains("৪ পূর্বেই", RunError(lin1.SetParamForReplaceKhatianNumber(DbFixture.ComCod, rs, Mouza, "30", "4")));
-            Assert.Contains("৩ তথ্যভান্ডারে পাওয়া যায় নাই", RunError(lin1.SetParamForReplaceKhatianNumber(DbFixture.ComCod, rs, Mouza, "3", "31")));
+            Assert.Contains("৪ পূর্বেই", RunError(lin1.SetParamForReplaceKhatianNumber(DbFixture.ComCod, rs, Mouza, "30", "4")).errormessage);
+            Assert.Contains("৩ তথ্যভান্ডারে পাওয়া যায় নাই", RunError(lin1.SetParamForReplaceKhatianNumber(DbFixture.ComCod, rs, Mouza, "3", "31")).errormessage);
 
             // as btnKhatListDelete: backup, then delete; the backup stays
             Run(lin1.SetParamForBackupKhatianInfo(DbFixture.ComCod, rs, Mouza, "4", Bkp(rs, "4"), UsrId, UsrSes, TermId));
@@ -258,7 +246,7 @@ namespace LandSurvey.Tests
             Assert.Equal(new[] { "1", "30" }, KhatList(rs).Select(x => x.khtnum));
             Assert.Empty(Current(rs, "4").Tables[1].Rows.Cast<DataRow>());
             Assert.Single(Run(lin1.SetParamShowKhatianInfo(DbFixture.ComCod, "DATA1", rs, Mouza, "4", "1")).Tables[1].Rows.Cast<DataRow>());
-            Assert.Contains("পাওয়া যায় নাই", RunError(lin1.SetParamForDeleteKhatianInfo(DbFixture.ComCod, rs, Mouza, "4", UsrId, UsrSes, TermId)));
+            Assert.Contains("পাওয়া যায় নাই", RunError(lin1.SetParamForDeleteKhatianInfo(DbFixture.ComCod, rs, Mouza, "4", UsrId, UsrSes, TermId)).errormessage);
         }
 
         [Fact]

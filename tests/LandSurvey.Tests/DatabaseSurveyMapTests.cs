@@ -6,6 +6,7 @@ using LandSurveyCal;
 using LandSurveyUil;
 using MySqlConnector;
 using Xunit;
+using static LandSurvey.Tests.DbFixture;
 using static LandSurveyCal.AppCustomClasses;
 using static LandSurveyUil.uimLisLandInfo;
 
@@ -19,21 +20,7 @@ namespace LandSurvey.Tests
         private const string Usr = "950100101001", Ses = "100001", Term = "TERM01";
         private const string Thana = "302616000";
 
-        // As WpfProcessClass.GetLmsDataSet: an ErrorTable fails the test with its message
-        private static DataSet Run(ProcessAccessParams pap1)
-        {
-            DataSet ds1 = DbFixture.Access.GetDataSetResult(pap1);
-            Assert.NotEmpty(ds1.Tables.Cast<DataTable>());
-            Assert.True(ds1.Tables[0].TableName != "ErrorTable", ds1.Tables[0].TableName == "ErrorTable" ? ds1.Tables[0].Rows[0]["errormessage"].ToString() : "");
-            return ds1;
-        }
 
-        private static string RunError(ProcessAccessParams pap1)
-        {
-            DataSet ds1 = DbFixture.Access.GetDataSetResult(pap1);
-            Assert.Equal("ErrorTable", ds1.Tables[0].TableName);
-            return AppCustomFunctions.DataTableToList<DatabaseErrorInfo>(ds1.Tables[0]).Single().errormessage;
-        }
 
         private static List<T> Read<T>(DataSet ds1, int table1 = 0) where T : new() => AppCustomFunctions.DataTableToList<T>(ds1.Tables[table1]);
 
@@ -73,8 +60,8 @@ namespace LandSurvey.Tests
             Assert.Equal("বিবরণ", row1["rsdesc"]);
             Assert.Equal("সমাপ্ত", row1["rsstatus"]);
 
-            Assert.Contains("ইতোমধ্যে", RunError(lin1.SetParamUpdateSurveyInf(DbFixture.ComCod, rsnum1, "x", "", "", Usr, Ses, Term, "Add")));
-            Assert.Contains("পাওয়া যায় নাই", RunError(lin1.SetParamUpdateSurveyInf(DbFixture.ComCod, DbFixture.NewDigits(9), "x", "", "", Usr, Ses, Term, "Edit")));
+            Assert.Contains("ইতোমধ্যে", RunError(lin1.SetParamUpdateSurveyInf(DbFixture.ComCod, rsnum1, "x", "", "", Usr, Ses, Term, "Add")).errormessage);
+            Assert.Contains("পাওয়া যায় নাই", RunError(lin1.SetParamUpdateSurveyInf(DbFixture.ComCod, DbFixture.NewDigits(9), "x", "", "", Usr, Ses, Term, "Edit")).errormessage);
         }
 
         [Fact]
@@ -103,9 +90,9 @@ namespace LandSurvey.Tests
             Assert.Equal(unitcod1, Assert.Single(Read<uimLisGeneral.AreaListViewItem>(Run(lin1.SetParamForRsMouzaInfoList(DbFixture.ComCod, rsnum1, "3026", "PRIMARY")))).unitcod);
             Assert.Empty(Read<uimLisGeneral.AreaListViewItem>(Run(lin1.SetParamForRsMouzaInfoList(DbFixture.ComCod, rsnum1, "3033", "PRIMARY"))));
 
-            Assert.Contains("ইতোমধ্যে", RunError(AddMouza(rsnum1, unitcod1)));
-            Assert.Contains("জরিপের কোডটি পাওয়া যায় নাই", RunError(AddMouza(DbFixture.NewDigits(9), unitcod1)));
-            Assert.Contains("এলাকার তালিকায়", RunError(AddMouza(rsnum1, "999999001")));
+            Assert.Contains("ইতোমধ্যে", RunError(AddMouza(rsnum1, unitcod1)).errormessage);
+            Assert.Contains("জরিপের কোডটি পাওয়া যায় নাই", RunError(AddMouza(DbFixture.NewDigits(9), unitcod1)).errormessage);
+            Assert.Contains("এলাকার তালিকায়", RunError(AddMouza(rsnum1, "999999001")).errormessage);
         }
 
         [Fact]
@@ -171,7 +158,7 @@ namespace LandSurvey.Tests
             Run(lin1.SetParamForUpdateMapData(DbFixture.ComCod, none1, unitcod1, rsnum1, shet1, "নতুন মন্তব্য", "", Usr, Ses, Term, "NEW"));
             Assert.Equal(2, Run(lin1.SetParamForMapDataSheet(DbFixture.ComCod, rsnum1, unitcod1, shet1)).Tables[1].Rows.Count);
             Assert.Empty(Run(lin1.SetParamForMapDataSheet(DbFixture.ComCod, rsnum1, unitcod1, "3")).Tables[1].Rows.Cast<DataRow>());
-            Assert.Contains("সিট নং পাওয়া যায় নাই", RunError(lin1.SetParamForUpdatePlotData(DbFixture.ComCod, plots1, rsnum1, unitcod1, "99", Usr, Ses, Term, "NEW")));
+            Assert.Contains("সিট নং পাওয়া যায় নাই", RunError(lin1.SetParamForUpdatePlotData(DbFixture.ComCod, plots1, rsnum1, unitcod1, "99", Usr, Ses, Term, "NEW")).errormessage);
         }
 
         [Fact]
