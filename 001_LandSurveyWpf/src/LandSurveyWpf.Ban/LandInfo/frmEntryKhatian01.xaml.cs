@@ -330,7 +330,7 @@ namespace LandSurveyWpf.LandInfo
         private ObservableCollection<MapSheetInfoList> GetMapSheetInfoList(string Pattern, string tag1)
         {
             Pattern = AppCustomFunctions.UnicodeNumEng2Ban(Pattern);
-            return new ObservableCollection<MapSheetInfoList>(MapSheetInfoList1.Where((x, match) => x.rsnum == tag1 && x.shetdesc.Trim().Contains(Pattern.Trim())).Take(100));
+            return new ObservableCollection<MapSheetInfoList>(MapSheetInfoList1.Where((x, match) => x.unitcod == tag1 && x.shetdesc.Trim().Contains(Pattern.Trim())).Take(100));
         }
 
         private void AutoSheetSearch_GotFocus(object sender, RoutedEventArgs e)

@@ -1010,7 +1010,7 @@ namespace LandSurveyWpf.LandInfo
         {
             Pattern = LandSurveyCal.AppCustomFunctions.UnicodeNumEng2Ban(Pattern);
             ObservableCollection<MapSheetInfoList> data = new ObservableCollection<MapSheetInfoList>(MapSheetInfoList1
-                        .Where((x, match) => x.rsnum == tag1 && x.shetdesc.Trim().Contains(Pattern.Trim())).Take(100).ToList());
+                        .Where((x, match) => x.unitcod == tag1 && x.shetdesc.Trim().Contains(Pattern.Trim())).Take(100).ToList());
             return data;
         }
         private void AutoSheetSearch_GotFocus(object sender, RoutedEventArgs e)
