@@ -832,17 +832,18 @@ namespace LandSurveyWpf.LandInfo
                     item1.pltnum = xlRange1.Cells[row1, 2].Value2.ToString().Trim();
                     item1.pltnum2 = long.Parse(xlRange1.Cells[row1, 2].Value2.ToString().Trim()).ToString("000000000000");
                     item1.pltarea = Convert.ToDouble(xlRange1.Cells[row1, 3].Value2).ToString("###0.0000").Trim();
+                    item1.lucode = Convert.ToString(xlRange1.Cells[row1, 4].Value2).Trim();
                     PlotDataList.Add(item1);
                 }
 
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                Marshal.ReleaseComObject(xlRange1);
-                Marshal.ReleaseComObject(xlSheet1);
+                if (Marshal.IsComObject(xlRange1)) Marshal.ReleaseComObject(xlRange1);
+                if (Marshal.IsComObject(xlSheet1)) Marshal.ReleaseComObject(xlSheet1);
                 ((Excel._Workbook)xlWorkbook1).Close();
-                Marshal.ReleaseComObject(xlWorkbook1);
+                if (Marshal.IsComObject(xlWorkbook1)) Marshal.ReleaseComObject(xlWorkbook1);
                 xlApp1.Quit();
-                Marshal.ReleaseComObject(xlApp1);
+                if (Marshal.IsComObject(xlApp1)) Marshal.ReleaseComObject(xlApp1);
 
                 PlotDataList = PlotDataList.OrderBy(x => x.pltnum2).ToList();
                 int slnum1 = 1;
