@@ -66,7 +66,7 @@ BEGIN
      WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND shetnum = p_03 ORDER BY mapfilenum;
 
   ELSEIF p_procid = 'USERKHATIANLIST01' THEN
-    -- parm01 rsnum, parm02 mouza, parm03 category / stage text, parm04 user ('' = all); khtrmrks: entered (khtinf)
+    -- parm01 rsnum, parm02 mouza, parm03 category (a stage text gives every category), parm04 user ('' = all); khtrmrks: entered (khtinf)
     CREATE OR REPLACE TEMPORARY TABLE tmp_ukht AS
     SELECT s.rsnum, s.unitcod, s.khtcat AS khtstatus, LPAD(s.khtnum, 10, '0') AS khtnume,
            CAST(REPLACE(s.khtnum, '/', '.') AS DECIMAL(20,4)) AS khtnumes, dbo.fn_num_e2b(s.khtnum) AS khtnumb,
@@ -82,7 +82,8 @@ BEGIN
       LEFT JOIN dbo_lis.khtinf k ON k.comcod = s.comcod AND k.rsnum = s.rsnum AND k.unitcod = s.unitcod AND k.khtnum = s.khtnum
       LEFT JOIN dbo_lis.usrkhtlock l ON l.comcod = s.comcod AND l.rsnum = s.rsnum AND l.unitcod = s.unitcod
                 AND l.khtcat = s.khtcat AND l.userid = s.userid
-     WHERE s.comcod = p_comcod AND s.rsnum = p_01 AND s.unitcod = p_02 AND s.khtcat = p_03
+     WHERE s.comcod = p_comcod AND s.rsnum = p_01 AND s.unitcod = p_02
+       AND (s.khtcat = p_03 OR p_03 IN ('বুঝারত স্তর', 'তসদিক স্তর', 'খসড়া প্রকাশনা স্তর', 'আপত্তি স্তর', 'আপীল স্তর', 'চূড়ান্ত প্রকাশনা স্তর'))
        AND (IFNULL(p_04, '') = '' OR s.userid = p_04);
     SELECT rsnum, unitcod, khtstatus, CONCAT(dbo.fn_num_e2b(ROW_NUMBER() OVER (ORDER BY khtnumes, khtnume)), '.') AS slnum,
            khtnume, khtnumes, khtnumb, useride, useridb, usernam, khtrmrks, signinnam

@@ -118,13 +118,19 @@ namespace LandSurvey.Tests
             Assert.Equal(new[] { "5", "5", "6" }, plots1.Select(x => x.pltnum));
             Assert.Equal(0.3000m, plots1.Single(x => x.khtnum == "2").kpltarea);
 
+            // sheet 1's plot list also holds plot 17, which no khatian holds
+            Run(lin1.SetParamForUpdateMapData(DbFixture.ComCod, new List<MapDataListViewItem>(), Mouza, rs, "1", "", "", UsrId, UsrSes, TermId, "NEW"));
+            Run(lin1.SetParamForUpdatePlotData(DbFixture.ComCod, new[] { "5", "6", "17" }.Select(p => new PlotDataListViewItem { pltnum = p, pltarea = "1.0000", lucode = "01001" }).ToList(),
+                rs, Mouza, "1", UsrId, UsrSes, TermId, "NEW"));
             DataSet ver1 = Run(lin1.SetParamShowKhatianVerify(DbFixture.ComCod, rs, Mouza, "WITHOUTVERIFY"));
             Assert.Equal(4, ver1.Tables.Count);
             var sheets1 = AppCustomFunctions.DataTableToList<RptKhtVarify01a>(ver1.Tables[0]);
             Assert.Equal((2, 2, 10, 2, 1.0500m), (sheets1[0].khtcount, sheets1[0].minkhtno, sheets1[0].maxkhtno, sheets1[0].pltcount, sheets1[0].tkpltarea));
             var bad1 = AppCustomFunctions.DataTableToList<RptKhtVarify01b>(ver1.Tables[1]).Single();
             Assert.Equal(("B-KPLT-MISMATCH", "5", 1.0000m, 0.8000m), (bad1.group1, bad1.pltnum, bad1.tpltarea, bad1.kpltarea));
-            Assert.Equal(("2", "৩"), (ver1.Tables[2].Rows[0]["shetnum"].ToString(), ver1.Tables[2].Rows[0]["khtnum"].ToString()));
+            // the screen adds ", " after each number, trims and cuts two characters
+            string Joined(DataTable t, string col) { string s = string.Concat(t.Rows.Cast<DataRow>().Select(r => r[col] + ", ")).Trim(); return s.Substring(0, s.Length - 2); }
+            Assert.Equal(("2", "৩", "১৭"), (ver1.Tables[2].Rows[0]["shetnum"].ToString(), Joined(ver1.Tables[2], "khtnum"), Joined(ver1.Tables[3], "pltnum")));
         }
 
         [Fact]

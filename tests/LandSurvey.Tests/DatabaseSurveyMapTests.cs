@@ -212,10 +212,15 @@ namespace LandSurvey.Tests
             var entered1 = Read<UserKhatListViewItem>(Run(lin1.SetParamShowKhatianEntryProgressInfo(DbFixture.ComCod, rsnum1, unitcod1, cat1)));
             Assert.Equal("0000000002", Assert.Single(entered1, x => x.khtrmrks.Length > 0).khtnume);
 
-            // saving again replaces this category's distribution; other categories stay apart
+            // frmEntryKhatian101 and RK101 ask with a stage name: the user's numbers of every category
+            const string cat2 = "অর্পিত খতিয়ান";
+            Run(lin1.SetParamUpdateKhatAssignInf(DbFixture.ComCod, rsnum1, unitcod1, cat2, new List<UserKhatListViewItem> { Item(20, other1) }, sums1.Skip(1).ToList(), Usr, Ses, Term));
+            Assert.Equal(new[] { "১০", "১১", "২০" }, Read<UserKhatListViewItem>(Run(lin1.SetParamShowUserKhatianInfo(DbFixture.ComCod, rsnum1, unitcod1, "তসদিক স্তর", other1))).Select(x => x.khtnumb));
+
+            // saving again replaces this category's distribution; a category text filters by category
             Run(lin1.SetParamUpdateKhatAssignInf(DbFixture.ComCod, rsnum1, unitcod1, cat1, items1.Take(2).ToList(), sums1.Take(1).ToList(), Usr, Ses, Term));
             Assert.Equal(2, Read<UserKhatListViewItem>(Run(lin1.SetParamShowUserKhatianInfo(DbFixture.ComCod, rsnum1, unitcod1, cat1, ""))).Count);
-            Assert.Empty(Run(lin1.SetParamShowUserKhatianInfo(DbFixture.ComCod, rsnum1, unitcod1, "অর্পিত খতিয়ান", "")).Tables[0].Rows.Cast<DataRow>());
+            Assert.Equal(new[] { "২০" }, Read<UserKhatListViewItem>(Run(lin1.SetParamShowUserKhatianInfo(DbFixture.ComCod, rsnum1, unitcod1, cat2, ""))).Select(x => x.khtnumb));
         }
     }
 }
