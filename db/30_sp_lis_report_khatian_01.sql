@@ -135,7 +135,7 @@ BEGIN
   ELSEIF p_procid = 'INDKHATIANBKPS01' THEN
     -- T0 the current header (curkhtver: its stage); T1..T3 for each earlier stage (khtver 0..4) the last backup taken
     -- in it, i.e. the khatian as that stage left it: header, plots, owners
-    SELECT comcod, rsnum, unitcod, khtnum, ekhtnum, pkhtnum, shetnum, kremark, khtstatus, usrid, usrses, termid, rowid,
+    SELECT comcod, rsnum, unitcod, khtnum, ekhtnum, pkhtnum, shetnum, ltcode, kremark, khtstatus, usrid, usrses, termid, rowid,
            rowtime, khtver AS curkhtver
       FROM dbo_lis.khtinf WHERE comcod = p_comcod AND rsnum = p_01 AND unitcod = p_02 AND khtnum = p_03;
     CREATE OR REPLACE TEMPORARY TABLE tmp_kb AS

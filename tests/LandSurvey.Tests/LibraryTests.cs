@@ -117,13 +117,13 @@ namespace LandSurvey.Tests
             Assert.Equal(new object[] { "12", "2", "কৃষি", "01001", "1234.5000", "0.500", "617.2500", "মন্তব্য", "১২", "৩", "৪" }, plot1.ItemArray);
 
             KhatOwnerListViewItem own1 = new KhatOwnerListViewItem(_ownrgrp: "১", _ownrnum: "০২", _ownname: " রহিম ", _gender: "পুরুষ", _nidnum: "১২৩",
-                _bregnum: "", _fathernam: "করিম", _mothernam: "", _spousenam: "", _phone01: "", _address01: "ঢাকা", _ownrarea: "০.২৫০");
+                _bregnum: "", _fathernam: "করিম", _mothernam: "", _spousenam: "", _phone01: "", _address01: "ঢাকা", _ownrarea: "১,০০০.২৫০");
             ProcessAccessParams pap2 = lin1.SetParamForUpdateKhatianOwnerInfo("4100", "100001", "301020001", "5", new List<KhatOwnerListViewItem> { own1 });
             Assert.Equal("UPDATE_KHTOWNAR01", pap2.ProcID);
             DataTable tbl2 = pap2.parmXml01.Tables["tbl1"];
             Assert.Equal("ownrgrp,ownrnum,ownname,gender,nidnum,bregnum,fathernam,mothernam,spousenam,phone01,address01,ownrarea",
                 string.Join(",", tbl2.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
-            Assert.Equal(("1", "02", "রহিম", "১২৩", "0.250"), ((string)tbl2.Rows[0]["ownrgrp"], (string)tbl2.Rows[0]["ownrnum"], (string)tbl2.Rows[0]["ownname"], (string)tbl2.Rows[0]["nidnum"], (string)tbl2.Rows[0]["ownrarea"]));
+            Assert.Equal(("1", "02", "রহিম", "১২৩", "1000.250"), ((string)tbl2.Rows[0]["ownrgrp"], (string)tbl2.Rows[0]["ownrnum"], (string)tbl2.Rows[0]["ownname"], (string)tbl2.Rows[0]["nidnum"], (string)tbl2.Rows[0]["ownrarea"]));
         }
 
         [Fact]

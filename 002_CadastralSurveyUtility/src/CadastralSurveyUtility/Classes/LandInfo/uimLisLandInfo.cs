@@ -248,7 +248,7 @@ namespace LandSurveyUil
                 dr1["spousenam"] = row1.spousenam.Trim();
                 dr1["phone01"] = row1.phone01.Trim();
                 dr1["address01"] = row1.address01.Trim();
-                dr1["ownrarea"] = AppCustomFunctions.UnicodeNumBan2Eng(row1.ownrarea);
+                dr1["ownrarea"] = AppCustomFunctions.UnicodeNumBan2Eng(row1.ownrarea.Replace(",", ""));
                 tbl1.Rows.Add(dr1);
             }
             // return the table in dataset
@@ -1047,7 +1047,7 @@ namespace LandSurveyUil
                 ekhtnum = row1["ekhtnum"].ToString();
                 pkhtnum = row1["pkhtnum"].ToString();
                 shetnum = row1["shetnum"].ToString();
-                ltcode = row1["comcod"].ToString();
+                ltcode = row1["ltcode"].ToString();
                 kremark = row1["kremark"].ToString().Trim();
                 khtstatus = row1["khtstatus"].ToString();
                 usrid = row1["usrid"].ToString();
