@@ -7,7 +7,7 @@ using static LandSurveyCal.AppCustomClasses;
 
 namespace LandSurveyDal
 {
-    // Runs a ProcessAccessParams in the database: CALL <ProcName>(one argument per field), every result set back
+    // Runs a ProcessAccessParams in the database: CALL <ProcName, quoted as a name>(one argument per field), every result set back
     public class ProcessAccess
     {
         private readonly string ConnectionString1;
@@ -96,7 +96,7 @@ namespace LandSurveyDal
                 names1[i] = "@p" + i;
                 cmd1.Parameters.Add(new MySqlParameter(names1[i], i == 5 ? MySqlDbType.LongBlob : MySqlDbType.LongText) { Value = args1[i] ?? DBNull.Value });
             }
-            cmd1.CommandText = "CALL " + pap1.ProcName + "(" + string.Join(", ", names1) + ")";
+            cmd1.CommandText = "CALL `" + string.Join("`.`", pap1.ProcName.Replace("`", "``").Split('.')) + "`(" + string.Join(", ", names1) + ")";
             return cmd1;
         }
 
