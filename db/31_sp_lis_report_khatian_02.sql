@@ -96,12 +96,12 @@ BEGIN
            GROUP_CONCAT(khtnum ORDER BY khtnum SEPARATOR ', ')
       FROM tmp_kv GROUP BY shetnum, pltnum HAVING SUM(kpltarea) <> MAX(tpltarea)
      ORDER BY 1, 4, 5;
-    SELECT k.shetnum, CONCAT(dbo.fn_num_e2b(k.khtnum), ' ') AS khtnum
+    SELECT k.shetnum, dbo.fn_num_e2b(k.khtnum) AS khtnum
       FROM dbo_lis.khtinf k
      WHERE k.comcod = p_comcod AND k.rsnum = p_01 AND k.unitcod = p_02
        AND NOT EXISTS (SELECT 1 FROM tmp_kv v WHERE v.khtnum = k.khtnum)
      ORDER BY k.shetnum, CAST(REPLACE(k.khtnum, '/', '.') AS DECIMAL(20,6));
-    SELECT CONCAT(dbo.fn_num_e2b(s.pltnum), ' ') AS pltnum
+    SELECT dbo.fn_num_e2b(s.pltnum) AS pltnum
       FROM dbo_lis.sheetplot s
      WHERE s.comcod = p_comcod AND s.rsnum = p_01 AND s.unitcod = p_02
        AND NOT EXISTS (SELECT 1 FROM tmp_kv v WHERE v.shetnum = s.shetnum AND v.pltnum = s.pltnum)

@@ -128,8 +128,8 @@ namespace LandSurvey.Tests
             Assert.Equal((2, 2, 10, 2, 1.0500m), (sheets1[0].khtcount, sheets1[0].minkhtno, sheets1[0].maxkhtno, sheets1[0].pltcount, sheets1[0].tkpltarea));
             var bad1 = AppCustomFunctions.DataTableToList<RptKhtVarify01b>(ver1.Tables[1]).Single();
             Assert.Equal(("B-KPLT-MISMATCH", "5", 1.0000m, 0.8000m), (bad1.group1, bad1.pltnum, bad1.tpltarea, bad1.kpltarea));
-            // the screen adds ", " after each number, trims and cuts two characters
-            string Joined(DataTable t, string col) { string s = string.Concat(t.Rows.Cast<DataRow>().Select(r => r[col] + ", ")).Trim(); return s.Substring(0, s.Length - 2); }
+            // the screen adds ", " after each number, trims and cuts the last comma
+            string Joined(DataTable t, string col) { string s = string.Concat(t.Rows.Cast<DataRow>().Select(r => r[col] + ", ")).Trim(); return s.Substring(0, s.Length - 1); }
             Assert.Equal(("2", "৩", "১৭"), (ver1.Tables[2].Rows[0]["shetnum"].ToString(), Joined(ver1.Tables[2], "khtnum"), Joined(ver1.Tables[3], "pltnum")));
         }
 
@@ -175,7 +175,7 @@ namespace LandSurvey.Tests
             Assert.Equal(S2, Run(Submit(rs, "8", S1, S1)).Tables[0].Rows[0]["khtstatus"].ToString());
 
             var bkp1 = new BackupsOfKahtInfo(Run(lin1.SetParamShowKhatianInfo(DbFixture.ComCod, "BACKUPS01", rs, Mouza, "8", "1")));
-            Assert.Equal(2, bkp1.curkhtver);
+            Assert.Equal((2, "01"), (bkp1.curkhtver, bkp1.ltcode));
             Assert.Equal(new[] { 0, 1 }, bkp1.BkpPrimayList.Select(x => x.khtver));
             Assert.Equal(new[] { "করিম", "আব্দুল করিম" }, bkp1.BkpOwnerList.OrderBy(x => x.ownver).Select(x => x.ownname));
             Assert.Single(bkp1.BkpPlotList.FindAll(x => x.pltver == 1));
