@@ -219,10 +219,10 @@ namespace LandSurveyWpf.LandInfo
             if (dgvPlot.SelectedIndex < 0) dgvPlot.SelectedIndex = 0;
 
             int slnum1             = dgvPlot.SelectedIndex;
-            txtSlNum1p.Text        = slnum1.ToString();
-
             var item1              = KhatPlotList1[slnum1];
             if (item1.pltver != EntryEditStep1) return;
+
+            txtSlNum1p.Text        = slnum1.ToString();
 
             txtPlotSlNum.Text      = item1.slnum;
             txtPlotNum.Text        = item1.pltnum;
@@ -438,11 +438,22 @@ namespace LandSurveyWpf.LandInfo
             var bkpTitle       = WpfProcessClass.SignedInUserList[0].signinnam.Trim() + " : " + ZilaThanaMouzaName1 + " -এর " + khatstus + " খতিয়ান নম্বর - " + khtnumbn + " -এর প্রাথমিক তথ্য সংরক্ষণের পূর্বে Backup করা হয়েছে";
             var paramSetClass1 = uimLinf1.SetParamForBackupKhatianInfo(WpfProcessClass.AppComCode, rsnum, unitCode, khatNum, bkpTitle, usrid1, usrses1, termid1);
             var dtClass1       = WpfProcessClass.GetLmsDataSet(paramSetClass1, "CLASS");
+            if (dtClass1 == null)
+            {
+                if (WpfProcessClass.DatabaseErrorInfoList.Count > 0)
+                    MessageBox.Show(WpfProcessClass.DatabaseErrorInfoList[0].errormessage, WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.OK);
+                return;
+            }
 
             var paramSetClass0 = uimLinf1.SetParamForUpdatePrimaryKhatianInfo(WpfProcessClass.AppComCode, rsnum, unitCode, khatNum, sheetno, lantype, khatrmrk, khatstus, usrid1, usrses1, termid1);
             var dtClass0       = WpfProcessClass.GetLmsDataSet(paramSetClass0, "CLASS");
 
-            if (dtClass0 == null) return;
+            if (dtClass0 == null)
+            {
+                if (WpfProcessClass.DatabaseErrorInfoList.Count > 0)
+                    MessageBox.Show(WpfProcessClass.DatabaseErrorInfoList[0].errormessage, WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.OK);
+                return;
+            }
 
             tabOwnerEntry.Visibility        = System.Windows.Visibility.Visible;
             tabPlotEntry.Visibility         = System.Windows.Visibility.Visible;
@@ -472,6 +483,12 @@ namespace LandSurveyWpf.LandInfo
 
             var paramSetClass  = uimLinf1.SetParamForBackupKhatianInfo(WpfProcessClass.AppComCode, rsnum, unitCode, khatNum, bkpTitle, usrid1, usrses1, termid1);
             var dtClass        = WpfProcessClass.GetLmsDataSet(paramSetClass, "CLASS");
+            if (dtClass == null)
+            {
+                if (WpfProcessClass.DatabaseErrorInfoList.Count > 0)
+                    MessageBox.Show(WpfProcessClass.DatabaseErrorInfoList[0].errormessage, WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.OK);
+                return;
+            }
 
             var ItemList       = KhatOwnerList1.FindAll(x => x.ownver == EntryEditStep1).ToList();
 

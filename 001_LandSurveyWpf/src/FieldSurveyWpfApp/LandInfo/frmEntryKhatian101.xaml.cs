@@ -98,21 +98,18 @@ namespace LandSurveyWpf.LandInfo
                         ownrarea_sthru = ownrarea1 != Kown1[0].ownrarea.Trim() && Kown1[0].ownrarea.Trim().Length > 0 ? "Visible" : "Collapsed",
                     };
                     string tmpItemSTR = (tmpItem.ownname + tmpItem.gender + tmpItem.nidnum + tmpItem.bregnum + tmpItem.fathernam + tmpItem.mothernam + tmpItem.spousenam + tmpItem.phone01 + tmpItem.address01 + tmpItem.ownrarea);
-                    if (tmpItemSTR.Length > 0)
-                    {
-                        KhatOwn1.Add(tmpItem);
+                    if (tmpItemSTR.Length > 0) KhatOwn1.Add(tmpItem);
 
-                        item.ownname_color = ownerName1 != Kown1[0].ownname.Trim() ? "Red" : item.ownname_color;
-                        item.gender_color = gender1 != Kown1[0].gender.Trim() ? "Red" : item.gender_color;
-                        item.nidnum_color = nidnum1 != Kown1[0].nidnum.Trim() ? "Red" : item.nidnum_color;
-                        item.bregnum_color = bregnum1 != Kown1[0].bregnum.Trim() ? "Red" : item.bregnum_color;
-                        item.fathernam_color = fathernam1 != Kown1[0].fathernam.Trim() ? "Red" : item.fathernam_color;
-                        item.mothernam_color = mothernam1 != Kown1[0].mothernam.Trim() ? "Red" : item.mothernam_color;
-                        item.spousenam_color = spousenam1 != Kown1[0].spousenam.Trim() ? "Red" : item.spousenam_color;
-                        item.phone01_color = phone011 != Kown1[0].phone01.Trim() ? "Red" : item.phone01_color;
-                        item.address01_color = address011 != Kown1[0].address01.Trim() ? "Red" : item.address01_color;
-                        item.ownrarea_color = ownrarea1 != Kown1[0].ownrarea.Trim() ? "Red" : item.ownrarea_color;
-                    }                    
+                    item.ownname_color = ownerName1 != Kown1[0].ownname.Trim() ? "Red" : item.ownname_color;
+                    item.gender_color = gender1 != Kown1[0].gender.Trim() ? "Red" : item.gender_color;
+                    item.nidnum_color = nidnum1 != Kown1[0].nidnum.Trim() ? "Red" : item.nidnum_color;
+                    item.bregnum_color = bregnum1 != Kown1[0].bregnum.Trim() ? "Red" : item.bregnum_color;
+                    item.fathernam_color = fathernam1 != Kown1[0].fathernam.Trim() ? "Red" : item.fathernam_color;
+                    item.mothernam_color = mothernam1 != Kown1[0].mothernam.Trim() ? "Red" : item.mothernam_color;
+                    item.spousenam_color = spousenam1 != Kown1[0].spousenam.Trim() ? "Red" : item.spousenam_color;
+                    item.phone01_color = phone011 != Kown1[0].phone01.Trim() ? "Red" : item.phone01_color;
+                    item.address01_color = address011 != Kown1[0].address01.Trim() ? "Red" : item.address01_color;
+                    item.ownrarea_color = ownrarea1 != Kown1[0].ownrarea.Trim() ? "Red" : item.ownrarea_color;
                 }
                 else
                 {
@@ -266,23 +263,20 @@ namespace LandSurveyWpf.LandInfo
                         cpltnum_sthru = cpltnum1 != Kplt1[0].cpltnum.Trim() && Kplt1[0].cpltnum.Trim().Length > 0 ? "Visible" : "Collapsed",
                     };
                     string tmpItemSTR = (tmpItem.pltnum + tmpItem.kriuse + tmpItem.nkriuse + tmpItem.lutype + tmpItem.luname + tmpItem.tpltarea + tmpItem.khtshare + tmpItem.kpltarea + tmpItem.kpltrmrk + tmpItem.skhtnum + tmpItem.spltnum + tmpItem.cpltnum);
-                    if (tmpItemSTR.Length > 0)
-                    {
-                        KhatOwn1.Add(tmpItem);
+                    if (tmpItemSTR.Length > 0) KhatOwn1.Add(tmpItem);
 
-                        item.pltnum_color = pltnum1 != Kplt1[0].pltnum.Trim() ? "Red" : item.pltnum_color;
-                        item.kriuse_color = kriuse1 != Kplt1[0].kriuse.Trim() ? "Red" : item.kriuse_color;
-                        item.nkriuse_color = nkriuse1 != Kplt1[0].nkriuse.Trim() ? "Red" : item.nkriuse_color;
-                        item.lutype_color = lutype1 != Kplt1[0].lutype.Trim() ? "Red" : item.lutype_color;
-                        item.luname_color = luname1 != Kplt1[0].luname.Trim() ? "Red" : item.luname_color;
-                        item.tpltarea_color = tpltarea1 != Kplt1[0].tpltarea.Trim() ? "Red" : item.tpltarea_color;
-                        item.khtshare_color = khtshare1 != Kplt1[0].khtshare.Trim() ? "Red" : item.khtshare_color;
-                        item.kpltarea_color = kpltarea1 != Kplt1[0].kpltarea.Trim() ? "Red" : item.kpltarea_color;
-                        item.kpltrmrk_color = kpltrmrk1 != Kplt1[0].kpltrmrk.Trim() ? "Red" : item.kpltrmrk_color;
-                        item.skhtnum_color = skhtnum1 != Kplt1[0].skhtnum.Trim() ? "Red" : item.skhtnum_color;
-                        item.spltnum_color = spltnum1 != Kplt1[0].spltnum.Trim() ? "Red" : item.spltnum_color;
-                        item.cpltnum_color = cpltnum1 != Kplt1[0].cpltnum.Trim() ? "Red" : item.cpltnum_color;
-                    }
+                    item.pltnum_color = pltnum1 != Kplt1[0].pltnum.Trim() ? "Red" : item.pltnum_color;
+                    item.kriuse_color = kriuse1 != Kplt1[0].kriuse.Trim() ? "Red" : item.kriuse_color;
+                    item.nkriuse_color = nkriuse1 != Kplt1[0].nkriuse.Trim() ? "Red" : item.nkriuse_color;
+                    item.lutype_color = lutype1 != Kplt1[0].lutype.Trim() ? "Red" : item.lutype_color;
+                    item.luname_color = luname1 != Kplt1[0].luname.Trim() ? "Red" : item.luname_color;
+                    item.tpltarea_color = tpltarea1 != Kplt1[0].tpltarea.Trim() ? "Red" : item.tpltarea_color;
+                    item.khtshare_color = khtshare1 != Kplt1[0].khtshare.Trim() ? "Red" : item.khtshare_color;
+                    item.kpltarea_color = kpltarea1 != Kplt1[0].kpltarea.Trim() ? "Red" : item.kpltarea_color;
+                    item.kpltrmrk_color = kpltrmrk1 != Kplt1[0].kpltrmrk.Trim() ? "Red" : item.kpltrmrk_color;
+                    item.skhtnum_color = skhtnum1 != Kplt1[0].skhtnum.Trim() ? "Red" : item.skhtnum_color;
+                    item.spltnum_color = spltnum1 != Kplt1[0].spltnum.Trim() ? "Red" : item.spltnum_color;
+                    item.cpltnum_color = cpltnum1 != Kplt1[0].cpltnum.Trim() ? "Red" : item.cpltnum_color;
                 }
                 else
                 {
@@ -423,7 +417,7 @@ namespace LandSurveyWpf.LandInfo
                     DataSet ds1 = WpfProcessClass.GetLmsDataSet(ProcAccParams1, "CLASS");
                     
                     ProcessAccessParams ProcAccParams2 = uimLinf1.SetParamForDeleteKhatianInfo(WpfProcessClass.AppComCode, rsnum1, unitcod1, khatnum1, usrid1, usrses1, termid1);
-                    DataSet ds2 = WpfProcessClass.GetLmsDataSet(ProcAccParams2, "CLASS");
+                    DataSet ds2 = ds1 == null ? null : WpfProcessClass.GetLmsDataSet(ProcAccParams2, "CLASS");
                     if (ds2 == null)
                     {
                         Xceed.Wpf.Toolkit.MessageBox.Show("বিশেষ কারনে " + khatnumb1 + " নং খতিয়ানটি মুছা সম্ভব হচ্ছে না।\nঅনুগ্রহ করে সিস্টেম অ্যাডমিনের সহায়তা নিন। ধন্যবাদ।", WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Stop, MessageBoxResult.OK);
@@ -510,9 +504,8 @@ namespace LandSurveyWpf.LandInfo
                 }
                 else if (findspec1.Length > 0)
                 {
-                    if (dgvKhatList.SelectedItem == null) dgvKhatList.SelectedIndex = 0;
-                    Y = dgvKhatList.SelectedIndex;
-                    for (int k1 = Y; k1 < KhatianTransList1.Count; k1++)
+                    Y = dgvKhatList.SelectedItem == null ? -1 : dgvKhatList.SelectedIndex;
+                    for (int k1 = Y + 1; k1 < KhatianTransList1.Count; k1++)
                     {
                         if (KhatianTransList1[k1].ownname.Trim().Contains(findspec1) == true)
                         {
@@ -521,6 +514,7 @@ namespace LandSurveyWpf.LandInfo
                         }
                     }
                 }
+                if (Y < 0 || Y >= dgvKhatList.Items.Count) return;
                 dgvKhatList.SelectedIndex = Y;
                 RptKhatianList1 item1 = (RptKhatianList1)dgvKhatList.Items[Y];
                 dgvKhatList.ScrollIntoView(item1);

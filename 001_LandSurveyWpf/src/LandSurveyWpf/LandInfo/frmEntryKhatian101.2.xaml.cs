@@ -377,6 +377,10 @@ namespace LandSurveyWpf.LandInfo
 
                     Xceed.Wpf.Toolkit.MessageBox.Show(CurrKhatStatus1 + " -এর এন্ট্রি পরবর্তী স্তরের জন্য সঠিকভাবে সাবমিট করা হয়েছে, ধন্যবাদ।", WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK);
                 }
+                else
+                {
+                    Xceed.Wpf.Toolkit.MessageBox.Show(WpfProcessClass.DatabaseErrorInfoList != null && WpfProcessClass.DatabaseErrorInfoList.Count > 0 ? WpfProcessClass.DatabaseErrorInfoList[0].errormessage : "প্রক্রিয়াটি যথাযথভাবে সম্পন্ন করা সম্ভব হয়নি।\nঅনুগ্রহ করে পুনরায় চেষ্টা করুণ, ধন্যবাদ।", WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.OK);
+                }
             }
             catch (Exception)
             {
@@ -397,6 +401,11 @@ namespace LandSurveyWpf.LandInfo
 
                 DataSet GetDataSet1 = WpfProcessClass.GetLmsDataSet(BeforeAccess1);
 
+                if (GetDataSet1 == null)
+                {
+                    return false;
+                }
+
                 // Update Khatian Main Status;
                 ProcessAccessParams BeforeAccess2 = uimLinf1.SetParamForFinalUpdateKhatianStatus(WpfProcessClass.AppComCode, rsnum1a, unitcod1a, khatnum1a, khtstatus1a, usrid1, usrses1, termid1, khtstatus1n);
 
@@ -410,7 +419,7 @@ namespace LandSurveyWpf.LandInfo
                 // Log Creation;
                 if (WpfProcessClass.AppUserLogLevel > 0)
                 {
-                    WpfProcessClass.UpdateUserLogInfo("000000000000", "", "", "000000000000000000", ZilaThanaMouzaName1 + " -এর " + cmbKhatStatus.Text.Trim() + " খতিয়ান নম্বর - " + khatnum1n + " -এর তথ্য পরবর্তী স্তরের জন্য সঠিকভাবে সাবমিট করা হয়েছে।");
+                    WpfProcessClass.UpdateUserLogInfo("000000000000", "", "", "000000000000000000", ZilaThanaMouzaName1 + " -এর " + khtstatus1n + " খতিয়ান নম্বর - " + khatnum1n + " -এর তথ্য পরবর্তী স্তরের জন্য সঠিকভাবে সাবমিট করা হয়েছে।");
                 }
 
                 return true;
@@ -424,9 +433,9 @@ namespace LandSurveyWpf.LandInfo
         private bool ShowIndividualKhatian_Backup1(string khtver1 = "DATA1")
         {
             string CurrRs1 = cmbRSNum.SelectedValue.ToString();
-            string CurrMouza1 = autoMouzaSearch.SelectedValue.ToString();
+            string CurrMouza1 = autoMouzaSearch.SelectedValue == null ? "" : autoMouzaSearch.SelectedValue.ToString();
             string CurrKhatNum1 = AppCustomFunctions.UnicodeNumBan2Eng(txtKhtNum.Text.Trim());
-            string CurrSheet1 = autoSheetSearch.SelectedValue.ToString();
+            string CurrSheet1 = autoSheetSearch.SelectedValue == null ? "" : autoSheetSearch.SelectedValue.ToString();
 
             if (CurrMouza1.Length == 0 || CurrKhatNum1.Length == 0 || CurrSheet1.Length == 0) return false;
 

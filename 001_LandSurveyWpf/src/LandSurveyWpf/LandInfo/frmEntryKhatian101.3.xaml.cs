@@ -160,7 +160,7 @@ namespace LandSurveyWpf.LandInfo
 
             dgvKhatList.ItemsSource = null;
             var x = KhatianTransList1.FindAll(y => y.khtnum == renamedKhatnum1);
-            var rowIndex = KhatianTransList1.IndexOf(x[0]);
+            var rowIndex = x.Count > 0 ? KhatianTransList1.IndexOf(x[0]) : -1;
             if (rowIndex >= 0)
             {
                 dgvKhatList.ItemsSource = KhatianTransList1;
@@ -168,6 +168,7 @@ namespace LandSurveyWpf.LandInfo
                 var item = dgvKhatList.Items[rowIndex] as RptKhatianList1;
                 dgvKhatList.ScrollIntoView(item);
             }
+            else dgvKhatList.ItemsSource = KhatianTransList1;
             txtExistKhtNum.Text = "";
             txtRenamedKhtNum.Text = "";
         }
@@ -287,8 +288,11 @@ namespace LandSurveyWpf.LandInfo
 
 
                 List<RptKhatianList1> PSList2 = KhatianTransList1.FindAll(y => y.slnum.Trim() == item1.slnum.Trim());
-                PSList2[0].khtstatus = khtstatus2;
-                PSList2[0].mark1 = 0;
+                if (updok1)
+                {
+                    PSList2[0].khtstatus = khtstatus2;
+                    PSList2[0].mark1 = 0;
+                }
 
                 Thread.Sleep(500);
                 bw1.ReportProgress(100 * x1 / lentot);
@@ -297,7 +301,7 @@ namespace LandSurveyWpf.LandInfo
             }
         }
 
-        private void bgWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private async void bgWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Cancelled)
             {
@@ -313,8 +317,8 @@ namespace LandSurveyWpf.LandInfo
             }
 
             BwIsStarted = false;
-            Thread.Sleep(3000);
-            GridProgressBar.Visibility = Visibility.Collapsed;
+            await System.Threading.Tasks.Task.Delay(3000);
+            if (!BwIsStarted) GridProgressBar.Visibility = Visibility.Collapsed;
 
             dgvKhatList.Items.Refresh();
         }
@@ -365,9 +369,9 @@ namespace LandSurveyWpf.LandInfo
             if (chkAllKhatRmrk.IsChecked != true) { return; }
 
             string rsnum11 = cmbRSNum.SelectedValue.ToString();
-            string unitcod11 = autoMouzaSearch.SelectedValue.ToString();
+            string unitcod11 = autoMouzaSearch.SelectedValue == null ? "" : autoMouzaSearch.SelectedValue.ToString();
             string khatnum1 = AppCustomFunctions.UnicodeNumBan2Eng(txtKhtNum.Text.Trim());
-            string selsheet = autoSheetSearch.SelectedValue.ToString();
+            string selsheet = autoSheetSearch.SelectedValue == null ? "" : autoSheetSearch.SelectedValue.ToString();
             string selkhatstatus = ((ComboBoxItem)(cmbKhatStatus.SelectedItem)).Content.ToString().Trim();
 
             if (unitcod11.Length == 0 || khatnum1.Length == 0 || selsheet.Length == 0)

@@ -279,7 +279,7 @@ namespace LandSurveyWpf.LandInfo
                 lblReSaNum.Content = "";
                 txtKhtNum.Text = "";
             }
-            return true;
+            return rtnValue1;
 
         } // Do Not Delete
         #endregion ▲▲
@@ -294,9 +294,9 @@ namespace LandSurveyWpf.LandInfo
         {
             WatermarkTextBox us1 = (WatermarkTextBox)sender;
             us1.Tag = AppCustomFunctions.UnicodeNumBan2Eng(us1.Text);
-            if (us1.Name == "txtKhatShare")
+            if (us1.Name == "txtKhatShare" && decimal.TryParse("0" + us1.Tag.ToString(), out decimal khatShare1))
             {
-                us1.Tag = decimal.Parse("0" + us1.Tag.ToString()).ToString("###0.000");
+                us1.Tag = khatShare1.ToString("###0.000");
             }
             us1.Text = AppCustomFunctions.UnicodeNumEng2Ban(us1.Tag.ToString());
         }
@@ -370,6 +370,11 @@ namespace LandSurveyWpf.LandInfo
         private void BtnAddEditOwner_Click(object sender, RoutedEventArgs e)
         {
             string btnName = ((Button)sender).Name;
+            if (!decimal.TryParse("0" + AppCustomFunctions.UnicodeNumBan2Eng(txtOwnerArea.Text.Trim()), out _))
+            {
+                MessageBox.Show("জমির পরিমাণ সঠিক হয় নাই। সঠিক পরিমাণ দিয়ে পুনরায় চেষ্টা করুণ, ধন্যবাদ।", WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
+                txtOwnerArea.Focus(); return;
+            }
 
             dgvOwner.ItemsSource = null;
             dgvPrimaryOwner.ItemsSource = null;

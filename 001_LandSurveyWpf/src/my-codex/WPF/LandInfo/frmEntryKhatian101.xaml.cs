@@ -31,6 +31,13 @@ namespace LandSurveyWpf.LandInfo
             AppCustomClasses.ProcessAccessParams bkpparams = uimLinf1.SetParamForBackupKhatianInfo
                 (WpfProcessClass.AppComCode, rsnum, unitcod, khtnum, bkpuser, usrid1, usrses1, termid1);
             DataSet bkpdata = WpfProcessClass.GetLmsDataSet(bkpparams, "CLASS");
+            if (bkpdata == null)
+            {
+                if (WpfProcessClass.DatabaseErrorInfoList.Count > 0)
+                    Xceed.Wpf.Toolkit.MessageBox.Show(WpfProcessClass.DatabaseErrorInfoList[0].errormessage,
+                        WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
 
             List<KhatPlotListViewItem> KhatPlotList2 = KhatPlotList1.FindAll(x => x.pltver == EntryEditStep1).ToList();
             AppCustomClasses.ProcessAccessParams saveparams = uimLinf1.SetParamForUpdateKhatianPlotInfo

@@ -164,8 +164,8 @@ namespace LandSurveyWpf.LandInfo
         private void btnGenerate_Click(object sender, RoutedEventArgs e)
         {
             // Get information from combo box
-            string rsnum1 = cmbRSNum.SelectedValue.ToString();
-            string unitcod1 = autoMouzaSearch.SelectedValue.ToString();
+            string rsnum1 = cmbRSNum.SelectedValue == null ? "" : cmbRSNum.SelectedValue.ToString();
+            string unitcod1 = autoMouzaSearch.SelectedValue == null ? "" : autoMouzaSearch.SelectedValue.ToString();
             string khtnum1 = AppCustomFunctions.UnicodeNumBan2Eng(((TextBox)txtKhtNum).Text.Trim());
             string rptName1 = ((ComboBoxItem)cmbRptName.SelectedItem).Tag.ToString();
             string rptsrt1 = ((ComboBoxItem)cmbRptName.SelectedItem).Uid.ToString();
@@ -255,9 +255,8 @@ namespace LandSurveyWpf.LandInfo
             string rpttype1 = ((ComboBoxItem)cmbOutputOption.SelectedItem).Tag.ToString().Trim();
             if (rpttype1 == "DP")
             {
-                RdlcDirectPrint rdlpinter1 = new RdlcDirectPrint();
-                rdlpinter1.PrintReport(reportviewer1, "A4", "");
-                rdlpinter1.Dispose();
+                using (RdlcDirectPrint rdlpinter1 = new RdlcDirectPrint())
+                    rdlpinter1.PrintReport(reportviewer1, "A4", "");
             }
             else
             {
@@ -292,9 +291,9 @@ namespace LandSurveyWpf.LandInfo
             }
             khtnum1 = khtnum1.Trim();
             plotnum1 = plotnum1.Trim();
-            khtnum1 = khtnum1.Length > 0 ? khtnum1.Substring(0, khtnum1.Length - 2) : khtnum1;
+            khtnum1 = khtnum1.Length > 0 ? khtnum1.Substring(0, khtnum1.Length - 1) : khtnum1;
             khtnum1 = AppCustomFunctions.UnicodeNumEng2Ban(khtnum1);
-            plotnum1 = plotnum1.Length > 0 ? plotnum1.Substring(0, plotnum1.Length - 2) : plotnum1;
+            plotnum1 = plotnum1.Length > 0 ? plotnum1.Substring(0, plotnum1.Length - 1) : plotnum1;
             plotnum1 = AppCustomFunctions.UnicodeNumEng2Ban(plotnum1);
             List<ReportGeneralInfo> rptgen1 = WpfProcessClass.GetRptGenInfo();
             rptgen1[0].RptParVal1 = "জরিপের নাম : " + this.cmbRSNum.Text.Trim().Trim() + ", বিভাগ : " + this.lblDiviName.Content.ToString().Trim() +
@@ -308,9 +307,8 @@ namespace LandSurveyWpf.LandInfo
             string rpttype1 = ((ComboBoxItem)cmbOutputOption.SelectedItem).Tag.ToString().Trim();
             if (rpttype1 == "DP")
             {
-                RdlcDirectPrint rdlpinter1 = new RdlcDirectPrint();
-                rdlpinter1.PrintReport(reportviewer1, "A4", "");
-                rdlpinter1.Dispose();
+                using (RdlcDirectPrint rdlpinter1 = new RdlcDirectPrint())
+                    rdlpinter1.PrintReport(reportviewer1, "A4", "");
             }
             else
             {
