@@ -315,7 +315,7 @@ namespace LandSurveyWpf.LandInfo
                 txtKhtNum.Text = "";
             }
 
-            return true;
+            return valid1;
         }
 
         private void AutoThanaSearch_PatternChanged(object sender, AutoComplete.AutoCompleteArgs args)
@@ -480,7 +480,7 @@ namespace LandSurveyWpf.LandInfo
             string sPlotnum = txtSPltNum.Text.Trim();
             string cSkhatnum = txtCPltNum.Text.Trim();
 
-            string lantype1 = ((ComboBoxItem)this.cmbLanType.SelectedItem).Tag.ToString().Trim();
+            string lantype1 = this.cmbLanType.SelectedItem == null ? "00" : ((ComboBoxItem)this.cmbLanType.SelectedItem).Tag.ToString().Trim();
             lantype1 = lantype1 == "00" ? "%" : lantype1;
 
             string mobileno1 = txtPhoneNum.Text.Trim();
@@ -660,7 +660,8 @@ namespace LandSurveyWpf.LandInfo
             string rsnum = selRow.rsnum.Trim();
             string unitcod = selRow.unitcod.Trim();
             string khatnum = selRow.khtnum.Trim();
-            string zilathanamouza = selRow.mouzades.Trim() + ", " + this.lblDiviName.Content.ToString().Substring(4).Trim();
+            string divi1 = this.lblDiviName.Content.ToString();
+            string zilathanamouza = selRow.mouzades.Trim() + ", " + (divi1.Length > 4 ? divi1.Substring(4).Trim() : "");
 
             string rptName1 = ((ComboBoxItem)cmbRptName.SelectedItem).Tag.ToString();
             if(rptName1 == "KHATIAN" || rptName1 == "DRAFTKHATIAN")
@@ -826,9 +827,8 @@ namespace LandSurveyWpf.LandInfo
             string pType1 = ((ComboBoxItem)this.cmbOutputOption.SelectedItem).Tag.ToString().Trim();
             if (pType1 == "DP")
             {
-                var dp1 = new RdlcDirectPrint();
-                dp1.PrintReport(rpt1, "A4", "");
-                dp1.Dispose();
+                using (var dp1 = new RdlcDirectPrint())
+                    dp1.PrintReport(rpt1, "A4", "");
             }
             else
             {

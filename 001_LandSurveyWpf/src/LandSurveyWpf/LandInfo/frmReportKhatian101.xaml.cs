@@ -266,15 +266,15 @@ namespace LandSurveyWpf.LandInfo
                     if (autoDistSearch.SelectedValue == null || autoThanaSearch.SelectedValue == null || autoMouzaSearch.SelectedValue == null || txtKhtNum.Text.Trim().Length == 0) return false;
                     break;
             }
-            return true;
+            return isValid;
         }
         private void TxtBanglaOn_LostFocus(object sender, RoutedEventArgs e)
         {
             Xceed.Wpf.Toolkit.WatermarkTextBox txtbox1 = (Xceed.Wpf.Toolkit.WatermarkTextBox)sender;
             txtbox1.Tag = LandSurveyCal.AppCustomFunctions.UnicodeNumBan2Eng(txtbox1.Text);
-            if ((string)txtbox1.Name == "txtKhatShare")
+            if ((string)txtbox1.Name == "txtKhatShare" && Decimal.TryParse("0" + txtbox1.Tag.ToString(), out decimal share1))
             {
-                txtbox1.Tag = Decimal.Parse("0" + txtbox1.Tag.ToString()).ToString("###0.000");
+                txtbox1.Tag = share1.ToString("###0.000");
             }
             txtbox1.Text = LandSurveyCal.AppCustomFunctions.UnicodeNumEng2Ban(txtbox1.Tag.ToString());
         }
@@ -524,8 +524,8 @@ namespace LandSurveyWpf.LandInfo
         private void btnGenerate_Click(object sender, RoutedEventArgs e)
         {
             ZilaThanaMouzaName1 = cmbRSNum.Text.Trim() + ", বিভাগ : " + lblDiviName.Content.ToString().Trim() + ", জেলা : " + autoDistSearch.Text.Trim() + ", থানা : " + autoThanaSearch.Text.Trim() + ", মৌজা : " + autoMouzaSearch.Text.Trim();
-            string rsnum1 = cmbRSNum.SelectedValue.ToString();
-            string unitcod1 = autoMouzaSearch.SelectedValue.ToString();
+            string rsnum1 = (cmbRSNum.SelectedValue ?? "").ToString();
+            string unitcod1 = (autoMouzaSearch.SelectedValue ?? "").ToString();
             string khatnum1a = LandSurveyCal.AppCustomFunctions.UnicodeNumBan2Eng(txtKhtNum.Text.Trim());
             string khatnum1b = LandSurveyCal.AppCustomFunctions.UnicodeNumEng2Ban(khatnum1a);
             string rptname1 = ((ComboBoxItem)cmbRptName.SelectedItem).Tag.ToString();
@@ -678,10 +678,11 @@ namespace LandSurveyWpf.LandInfo
                 var head00 = ReportInfo1[0].RptParVal1;
                 if (option1 == "DP")
                 {
-                    RdlcDirectPrint rprt1 = new RdlcDirectPrint();
-                    rprt1.PrintReport(report, "A4", "");
-                    rprt1.PrintReport(report, "A4", "PRNCASH");
-                    rprt1.Dispose();
+                    using (RdlcDirectPrint rprt1 = new RdlcDirectPrint())
+                    {
+                        rprt1.PrintReport(report, "A4", "");
+                        rprt1.PrintReport(report, "A4", "PRNCASH");
+                    }
                 }
                 else
                 {
@@ -761,9 +762,9 @@ namespace LandSurveyWpf.LandInfo
 
                 khtnum1 = khtnum1.Trim();
                 pltnum1 = pltnum1.Trim();
-                khtnum1 = khtnum1.Length > 0 ? khtnum1.Substring(0, khtnum1.Length - 2) : khtnum1;
+                khtnum1 = khtnum1.Length > 0 ? khtnum1.Substring(0, khtnum1.Length - 1) : khtnum1;
                 khtnum1 = LandSurveyCal.AppCustomFunctions.UnicodeNumEng2Ban(khtnum1);
-                pltnum1 = pltnum1.Length > 0 ? pltnum1.Substring(0, pltnum1.Length - 2) : pltnum1;
+                pltnum1 = pltnum1.Length > 0 ? pltnum1.Substring(0, pltnum1.Length - 1) : pltnum1;
                 pltnum1 = LandSurveyCal.AppCustomFunctions.UnicodeNumEng2Ban(pltnum1);
                 List<ReportGeneralInfo> ReportInfo1 = WpfProcessClass.GetRptGenInfo(default(DateTime), "");
                 ReportInfo1[0].RptParVal1 = "জরিপের নাম : " + cmbRSNum.Text.Trim().Trim() + ", বিভাগ : " + lblDiviName.Content.ToString().Trim() + ", জেলা : " + autoDistSearch.Text.Trim() + ", থানা : " + autoThanaSearch.Text.Trim() + ", মৌজা : " + autoMouzaSearch.Text.Trim();
@@ -774,10 +775,11 @@ namespace LandSurveyWpf.LandInfo
                 var head00 = ReportInfo1[0].RptParVal1;
                 if (option1 == "DP")
                 {
-                    RdlcDirectPrint rprt1 = new RdlcDirectPrint();
-                    rprt1.PrintReport(report, "A4", "");
-                    rprt1.PrintReport(report, "A4", "PRNCASH");
-                    rprt1.Dispose();
+                    using (RdlcDirectPrint rprt1 = new RdlcDirectPrint())
+                    {
+                        rprt1.PrintReport(report, "A4", "");
+                        rprt1.PrintReport(report, "A4", "PRNCASH");
+                    }
                 }
                 else
                 {
@@ -816,10 +818,11 @@ namespace LandSurveyWpf.LandInfo
             string option1 = ((ComboBoxItem)cmbOutputOption.SelectedItem).Tag.ToString().Trim();
             if (option1 == "DP")
             {
-                RdlcDirectPrint rprt1 = new RdlcDirectPrint();
-                rprt1.PrintReport(report, "A4", "");
-                rprt1.PrintReport(report, "A4", "PRNCASH");
-                rprt1.Dispose();
+                using (RdlcDirectPrint rprt1 = new RdlcDirectPrint())
+                {
+                    rprt1.PrintReport(report, "A4", "");
+                    rprt1.PrintReport(report, "A4", "PRNCASH");
+                }
             }
             else
             {
@@ -846,7 +849,7 @@ namespace LandSurveyWpf.LandInfo
                         string mode1 = "VIEWONLY";
                         Param1 = uimLinf1.SetParamShowKhatianInfo(WpfProcessClass.AppComCode, "CURRENT", rsnum1, unitcod1, khatnum1, mode1);
                         RecSet = WpfProcessClass.GetLmsDataSet(Param1, "CLASS");
-                        if (RecSet == null) { return; }
+                        if (RecSet == null || RecSet.Tables[0].Rows.Count == 0) { return; }
                         DataRow row = RecSet.Tables[0].Rows[0];
                         List<KhatPlotListViewItem> PlotList2 = new List<KhatPlotListViewItem>();
                         List<KhatOwnerListViewItem> OwnrList2 = new List<KhatOwnerListViewItem>();
@@ -879,8 +882,8 @@ namespace LandSurveyWpf.LandInfo
                         }
 
                         txtKhatRmrk.Text = row["kremark"].ToString().Trim();
-                        lblTotalPrimaryOwnerArea.Content = Double.Parse(RecSet.Tables[2].Compute("Sum(ownrarea)", "").ToString()).ToString("#,##0.000");
-                        lblTotPrimTPlArea.Content = Double.Parse(RecSet.Tables[1].Compute("Sum(kpltarea)", "").ToString()).ToString("#,##0.0000");
+                        lblTotalPrimaryOwnerArea.Content = Double.Parse("0" + RecSet.Tables[2].Compute("Sum(ownrarea)", "").ToString()).ToString("#,##0.000");
+                        lblTotPrimTPlArea.Content = Double.Parse("0" + RecSet.Tables[1].Compute("Sum(kpltarea)", "").ToString()).ToString("#,##0.0000");
                         dgvPrimaryOwner.ItemsSource = OwnrList2;
                         dgvPrimaryPlot.ItemsSource = PlotList2;
                         tabFullKhat.Visibility = Visibility.Visible;
@@ -957,9 +960,8 @@ namespace LandSurveyWpf.LandInfo
             var option02 = ((ComboBoxItem)cmbOutputOption.SelectedItem).Tag.ToString().Trim();
             if (option02 == "DP")
             {
-                RdlcDirectPrint rprt1 = new RdlcDirectPrint();
-                rprt1.PrintReport(report, "A4", "");
-                rprt1.Dispose();
+                using (RdlcDirectPrint rprt1 = new RdlcDirectPrint())
+                    rprt1.PrintReport(report, "A4", "");
             }
             else
             {
@@ -1102,13 +1104,13 @@ namespace LandSurveyWpf.LandInfo
             iuSlFrom.Value = 0; iuSlTo.Value = 0;
             dgvKhatList.ItemsSource = null;
             KhatianTransList1.Clear();
-            string rsnum1 = cmbRSNum.SelectedValue.ToString();
+            string rsnum1 = (cmbRSNum.SelectedValue ?? "").ToString();
             string unitcod1 = "";
             if (autoMouzaSearch.SelectedValue != null) unitcod1 = autoMouzaSearch.SelectedValue.ToString();
             string khatnum1 = "";
             if (autoSheetSearch.SelectedValue != null) khatnum1 = autoSheetSearch.SelectedValue.ToString();
             if (unitcod1.Length == 0) { return; }
-            string shetnum1 = ((ComboBoxItem)cmbLanType.SelectedItem).Tag.ToString();
+            string shetnum1 = cmbLanType.SelectedItem == null ? "00" : ((ComboBoxItem)cmbLanType.SelectedItem).Tag.ToString();
             shetnum1 = shetnum1 == "00" ? "%" : shetnum1;
             string khtstats1 = ((ComboBoxItem)cmbKhatStatus.SelectedItem).Content.ToString().Trim();
             khtstats1 = khtstats1.Length == 0 ? "%" : khtstats1;
