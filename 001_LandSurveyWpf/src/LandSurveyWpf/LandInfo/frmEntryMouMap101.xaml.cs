@@ -504,11 +504,11 @@ namespace LandSurveyWpf.LandInfo
         {
             try
             {
-                if (fileExt == ".JPG")
+                if (fileExt == ".JPG" || fileExt == ".JPEG" || fileExt == ".PNG" || fileExt == ".GIF")
                 {
                     ucMap1.Visibility = Visibility.Visible;
                     wfhPDFViewer1.Visibility = Visibility.Collapsed;
-                    System.Drawing.Bitmap bitmap1 = new System.Drawing.Bitmap(txtSender);
+                    using System.Drawing.Bitmap bitmap1 = new System.Drawing.Bitmap(txtSender);
                     TypeConverter converter1 = TypeDescriptor.GetConverter(typeof(System.Drawing.Bitmap));
                     string base64Str1 = Convert.ToBase64String((byte[])converter1.ConvertTo(bitmap1, typeof(byte[])));
                     byte[] imageBytes1 = Convert.FromBase64String(base64Str1);
@@ -536,7 +536,7 @@ namespace LandSurveyWpf.LandInfo
         {
             string rsnum1 = cmbRSNum.SelectedValue.ToString();
             string unitcod1 = autoMouzaSearch.SelectedValue.ToString();
-            string shetnum1 = autoSheetSearch.SelectedValue.ToString();
+            string shetnum1 = (autoSheetSearch.SelectedValue == null ? "" : autoSheetSearch.SelectedValue.ToString());
             if (MapDataList.Count == 0 || unitcod1.Length == 0 || rsnum1.Length == 0 || shetnum1.Length == 0)
             {
                 Xceed.Wpf.Toolkit.MessageBox.Show("ম্যাপের সম্পর্কিত পর্যাপ্ত তথ্য দেওয়া হয় নাই।\nপর্যাপ্ত তথ্য দিয়ে পুনরায় চেষ্টা করুণ, ধন্যবাদ।", WpfProcessClass.AppTitle,
@@ -565,7 +565,13 @@ namespace LandSurveyWpf.LandInfo
                 row1++;
             }
             ((Excel._Workbook)xlWorkbook1).SaveAs(xlsFile1, Excel.XlFileFormat.xlExcel8, AccessMode: Excel.XlSaveAsAccessMode.xlNoChange);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            if (Marshal.IsComObject(xlSheet1)) Marshal.ReleaseComObject(xlSheet1);
             ((Excel._Workbook)xlWorkbook1).Close();
+            if (Marshal.IsComObject(xlWorkbook1)) Marshal.ReleaseComObject(xlWorkbook1);
+            xlApp1.Quit();
+            if (Marshal.IsComObject(xlApp1)) Marshal.ReleaseComObject(xlApp1);
 
             Process proc1 = new Process();
             proc1.StartInfo.FileName = "excel";
@@ -645,7 +651,7 @@ namespace LandSurveyWpf.LandInfo
         {
             try
             {
-                SftpClient sftp1 = (port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password));
+                using SftpClient sftp1 = (port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password));
                 int rnd1 = new Random().Next(10000, 99999);
                 sftp1.Connect();
                 tempFilePath = Environment.GetEnvironmentVariable("TEMP") + "\\R" + rnd1.ToString() + "_" + filename;
@@ -920,7 +926,7 @@ namespace LandSurveyWpf.LandInfo
                 return;
             }
             string fileExt1 = (wfhPDFViewer1.Visibility == Visibility.Visible ? ".PDF" : ".JPG");
-            SftpClient sftp1 = (port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password));
+            using SftpClient sftp1 = (port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password));
             string maptypecode1 = ((ComboBoxItem)cmbFileType.SelectedItem).Uid.ToString();
             string mapFileName1 = WpfProcessClass.AppComCode + "_" + unitcod1 + "_" + rsnum1 + "_" + shetnum1 + "_" + maptypecode1 + "_" + uid1 + fileExt1;
             bool useFtp1 = (chkFtpPathselect.IsChecked == true);
@@ -934,7 +940,7 @@ namespace LandSurveyWpf.LandInfo
             string sourceFile1 = txtFilePath.Tag.ToString().Trim();
             if (useFtp1 && sftp1.IsConnected)
             {
-                FileStream fileStream1 = new FileStream(sourceFile1, FileMode.Open);
+                using FileStream fileStream1 = new FileStream(sourceFile1, FileMode.Open);
                 sftp1.ChangeDirectory(sftp1.WorkingDirectory + FolderDir1);
                 sftp1.UploadFile(fileStream1, Path.GetFileName(targetFile1));
                 sftp1.Disconnect();
@@ -1218,7 +1224,7 @@ namespace LandSurveyWpf.LandInfo
         {
             string rsnum1 = cmbRSNum.SelectedValue.ToString();
             string unitcod1 = autoMouzaSearch.SelectedValue.ToString();
-            string shetnum1 = autoSheetSearch.SelectedValue.ToString();
+            string shetnum1 = (autoSheetSearch.SelectedValue == null ? "" : autoSheetSearch.SelectedValue.ToString());
             if (PlotDataList.Count == 0 || unitcod1.Length == 0 || rsnum1.Length == 0 || shetnum1.Length == 0)
             {
                 Xceed.Wpf.Toolkit.MessageBox.Show("ম্যাপের সম্পর্কিত পর্যাপ্ত তথ্য দেওয়া হয় নাই।\nপর্যাপ্ত তথ্য দিয়ে পুনরায় চেষ্টা করুণ, ধন্যবাদ।", WpfProcessClass.AppTitle,
@@ -1249,7 +1255,13 @@ namespace LandSurveyWpf.LandInfo
                 row1++;
             }
             ((Excel._Workbook)xlWorkbook1).SaveAs(xlsFile1, Excel.XlFileFormat.xlExcel8, AccessMode: Excel.XlSaveAsAccessMode.xlNoChange);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            if (Marshal.IsComObject(xlSheet1)) Marshal.ReleaseComObject(xlSheet1);
             ((Excel._Workbook)xlWorkbook1).Close();
+            if (Marshal.IsComObject(xlWorkbook1)) Marshal.ReleaseComObject(xlWorkbook1);
+            xlApp1.Quit();
+            if (Marshal.IsComObject(xlApp1)) Marshal.ReleaseComObject(xlApp1);
 
             Process proc1 = new Process();
             proc1.StartInfo.FileName = "excel";
@@ -1294,7 +1306,10 @@ namespace LandSurveyWpf.LandInfo
                 if (!File.Exists(tempFilePath))
                     ucMap1.MapImg1.Source = ucMap1.MapImg1NS.Source;
                 else
+                {
                     SetmapImageSource(tempFilePath, fileExt1);
+                    if (fileExt1 != ".PDF") File.Delete(tempFilePath);
+                }
             }
             else
             {
@@ -1325,7 +1340,7 @@ namespace LandSurveyWpf.LandInfo
                 bool deleted1 = false;
                 if (useFtp1)
                 {
-                    deleted1 = DeleteFTPfile(filePath1);
+                    deleted1 = DeleteFTPfile(fileName1.Substring(4));
                 }
                 else
                 {
@@ -1358,17 +1373,18 @@ namespace LandSurveyWpf.LandInfo
             }
         }
 
-        private bool DeleteFTPfile(string filePath1)
+        private bool DeleteFTPfile(string filename)
         {
             try
             {
-                SftpClient sftp1 = (port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password));
+                using SftpClient sftp1 = (port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password));
                 sftp1.Connect();
-                sftp1.DeleteFile(filePath1);
+                mappath2 = sftp1.WorkingDirectory + FolderDir;
+                sftp1.DeleteFile(mappath2 + filename);
                 sftp1.Disconnect();
                 return true;
             }
-            catch (Exception)
+            catch (Renci.SshNet.Common.SftpPathNotFoundException)
             {
                 return false;
             }
@@ -1376,6 +1392,7 @@ namespace LandSurveyWpf.LandInfo
 
         private void BtnUpdateMapFileList_Click(object sender, RoutedEventArgs e)
         {
+            if (autoSheetSearch.SelectedValue == null) return;
             string rsnum1 = cmbRSNum.SelectedValue.ToString();
             string unitcod1 = autoMouzaSearch.SelectedValue.ToString();
             string shetnum1 = autoSheetSearch.SelectedValue.ToString();
