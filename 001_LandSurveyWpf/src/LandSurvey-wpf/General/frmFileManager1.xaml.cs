@@ -72,7 +72,7 @@ namespace LandSurveyWpf.General
         }
         private void GetDirectoryList(string ftpStr2)
         {
-            var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
+            using var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
             try
             {
                 string folderParentPath = "";
@@ -141,15 +141,17 @@ namespace LandSurveyWpf.General
                 }
                 client.Disconnect();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Xceed.Wpf.Toolkit.MessageBox.Show("FileMan-3: " + ex.Message.ToString(),
+                  WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
             }
         }
         private void BtnUpdateDocFile_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
+                using var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
                 client.Connect();
                 if (!client.IsConnected) return;
                 if (txtUploadFileName.Text.Trim().Length == 0) return;
@@ -185,7 +187,7 @@ namespace LandSurveyWpf.General
         }
         private void BtnDownloadDocFile_Click(object sender, RoutedEventArgs e)
         {
-            var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
+            using var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
             try
             {
                 if (lstFolder.SelectedItem == null) return;
@@ -196,7 +198,7 @@ namespace LandSurveyWpf.General
                 string outFile = txtFileName.Tag.ToString().Trim() + "\\" +
                     selectedItem.Content.ToString();
                 client.Connect();
-                using (Stream fileStream = File.OpenWrite(outFile))
+                using (Stream fileStream = File.Create(outFile))
                 {
                     client.DownloadFile(filePath, fileStream);
                 }
@@ -224,7 +226,7 @@ namespace LandSurveyWpf.General
             try
             {
                 if (txtFileName.Text.Trim() == "") return;
-                var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
+                using var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
                 string folderName = txtFileName.Text.Trim().Replace(' ', '_');
                 client.Connect();
                 string folderPath = lblFolderPath.Tag.ToString();
@@ -248,7 +250,7 @@ namespace LandSurveyWpf.General
         {
             try
             {
-                var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
+                using var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
                 if (lstFolder.SelectedItem == null) return;
                 ListBoxItem selectedItem = (ListBoxItem)lstFolder.SelectedItem;
                 if (selectedItem.Uid == "DIR") return;
@@ -276,7 +278,7 @@ namespace LandSurveyWpf.General
         {
             try
             {
-                var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
+                using var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
                 if (lstFolder.SelectedItem == null) return;
                 ListBoxItem selectedItem = (ListBoxItem)lstFolder.SelectedItem;
                 if (selectedItem.Uid != "DIR") return;
@@ -307,7 +309,7 @@ namespace LandSurveyWpf.General
         {
             try
             {
-                var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
+                using var client = port.Length > 0 ? new SftpClient(host, int.Parse(port), username, password) : new SftpClient(host, username, password);
                 if (lstFolder.SelectedItem == null) return;
                 ListBoxItem selectedItem = (ListBoxItem)lstFolder.SelectedItem;
                 string filePath = selectedItem.Tag.ToString().Trim();
@@ -350,6 +352,7 @@ namespace LandSurveyWpf.General
                     IsFolderPicker = true
                 };
                 Microsoft.WindowsAPICodePack.Dialogs.CommonFileDialogResult result = dialog.ShowDialog();
+                if (result != Microsoft.WindowsAPICodePack.Dialogs.CommonFileDialogResult.Ok) return;
                 txtFileName.Text = dialog.FileName;
                 txtFileName.Tag = dialog.FileName;
                 txtFileName.ToolTip = null;
@@ -375,7 +378,7 @@ namespace LandSurveyWpf.General
             }
             if (txtFileName.Tag == null) return;
             string folderFullPath = txtFileName.Tag.ToString().Trim();
-            string fileName = selectedItem.Tag.ToString();
+            string fileName = selectedItem.Content.ToString();
             txtFileName.Text = folderFullPath + "\\" + fileName;
         }
         private void LstFolder_KeyUp(object sender, KeyEventArgs e)
@@ -393,7 +396,7 @@ namespace LandSurveyWpf.General
             ListBoxItem selectedItem = (ListBoxItem)lstFolder.SelectedItem;
             string filePath = selectedItem.Tag.ToString().Trim();
             if (filePath.Length == 0) return;
-            txtUploadFileName.Text = filePath;
+            txtUploadFileName.Text = System.IO.Path.GetFileName(filePath);
         }
     }
 }
