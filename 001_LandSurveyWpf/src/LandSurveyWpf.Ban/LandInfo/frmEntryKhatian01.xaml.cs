@@ -59,9 +59,8 @@ namespace LandSurveyWpf.LandInfo
             string tmpUidName = ((ComboBoxItem)cmbOutputOption.SelectedItem).Tag.ToString().Trim();
             if (tmpUidName == "DP")
             {
-                RdlcDirectPrint directPrint1 = new RdlcDirectPrint();
-                directPrint1.PrintReport(localReport, "A4");
-                directPrint1.Dispose();
+                using (RdlcDirectPrint directPrint1 = new RdlcDirectPrint())
+                    directPrint1.PrintReport(localReport, "A4");
             }
             else
             {
@@ -204,9 +203,8 @@ namespace LandSurveyWpf.LandInfo
             string tmpUidName = ((ComboBoxItem)this.cmbOutputOption.SelectedItem).Tag.ToString().Trim();
             if (tmpUidName == "DP")
             {
-                RdlcDirectPrint directPrint1 = new RdlcDirectPrint();
-                directPrint1.PrintReport(localReport, "A4");
-                directPrint1.Dispose();
+                using (RdlcDirectPrint directPrint1 = new RdlcDirectPrint())
+                    directPrint1.PrintReport(localReport, "A4");
             }
             else
             {

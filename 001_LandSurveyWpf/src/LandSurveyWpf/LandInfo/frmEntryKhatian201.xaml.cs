@@ -507,8 +507,15 @@ namespace LandSurveyWpf.LandInfo
                 unm1 = UserList1.FindAll(x => x.rescode == uid1).ToList()[0].namedsg.Trim();
             }
 
-            if (txtKhatList.Text.Trim().Length == 0) BuildUserKhatList1Opt01(rsnum1, unitcod1, khtstatus1, uid1, unm1);
-            else BuildUserKhatList1Opt02(rsnum1, unitcod1, khtstatus1, uid1, unm1);
+            try
+            {
+                if (txtKhatList.Text.Trim().Length == 0) BuildUserKhatList1Opt01(rsnum1, unitcod1, khtstatus1, uid1, unm1);
+                else BuildUserKhatList1Opt02(rsnum1, unitcod1, khtstatus1, uid1, unm1);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Khatian.Inf-17: " + ex.Message.ToString(), WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
             BtnRefreshKhat_Click(new System.Windows.Controls.Button() { Name = "btnAddShow" }, null);
         }
         private void BuildUserKhatList1Opt01(string rsnum1, string unitcod1, string khtstatus1, string uid1, string unm1)
@@ -674,6 +681,7 @@ namespace LandSurveyWpf.LandInfo
 
                 // -----------
                 int recNo1 = UserKhatList1.Count;
+                if (recNo1 == 0) { dgvUserKhat.ItemsSource = UserKhatList1; dgvUserSum.ItemsSource = UserKhatSumList1; return; }
                 string tUser1 = UserKhatList1[0].useride;
                 string tFrom1 = UserKhatList1[0].khtnumb;
                 string tRange1 = "";
@@ -734,7 +742,7 @@ namespace LandSurveyWpf.LandInfo
             UserKhatListViewSum selItem1 = (UserKhatListViewSum)dgvUserSum.SelectedItem;
             if (selItem1 == null) { return; }
             List<UserKhatListViewItem> items1 = UserKhatList1.FindAll(x => x.useride == selItem1.useride);
-            if (items1 == null) { return; }
+            if (items1.Count == 0) { return; }
 
             if (chkIndProgress.IsChecked == true)
             {
@@ -797,7 +805,7 @@ namespace LandSurveyWpf.LandInfo
 
                             UserKhatList1.Remove(item1);
 
-                            DgvUserSum_MouseDoubleClick(null, null);
+                            BtnRefreshKhat_Click(new System.Windows.Controls.Button() { Name = "btnDeleteShow" }, null);
                             return;
                         }
                     case "btnKhatTop":

@@ -202,6 +202,8 @@ namespace LandSurveyWpf.LandInfo
                 i++;
             }
 
+            if (i >= dgvSurvey.Items.Count) return;
+
             dgvSurvey.ScrollIntoView(dgvSurvey.Items[i]);
             dgvSurvey.SelectedIndex = i;
         }

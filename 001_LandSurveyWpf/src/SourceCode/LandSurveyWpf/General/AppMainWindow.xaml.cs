@@ -645,12 +645,12 @@ namespace LandSurveyWpf.General
 
             DoubleAnimation doubleAnimationX = new DoubleAnimation(LEFT1, new Duration(TimeSpan.FromSeconds(2)));
             Storyboard.SetTarget(doubleAnimationX, w);
-            Storyboard.SetTargetProperty(doubleAnimationX, new PropertyPath("(Canvas.Left)"));
+            Storyboard.SetTargetProperty(doubleAnimationX, new PropertyPath(Window.LeftProperty));
             storyboard.Children.Add(doubleAnimationX);
 
             DoubleAnimation doubleAnimationY = new DoubleAnimation(TOP1, new Duration(TimeSpan.FromSeconds(2)));
             Storyboard.SetTarget(doubleAnimationY, w);
-            Storyboard.SetTargetProperty(doubleAnimationY, new PropertyPath("(Canvas.Top)"));
+            Storyboard.SetTargetProperty(doubleAnimationY, new PropertyPath(Window.TopProperty));
             storyboard.Children.Add(doubleAnimationY);
 
             DoubleAnimation fadeAnimation = new DoubleAnimation()

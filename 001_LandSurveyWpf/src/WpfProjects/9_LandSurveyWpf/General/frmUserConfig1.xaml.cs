@@ -295,7 +295,7 @@ namespace LandSurveyWpf.General
                      local_comnam, newpassword, local_pctime);
 
                 DataSet ds = WpfProcessClass.GetLmsDataSet(uiparam, "CLASS");
-                if (ds == null) return;
+                if (ds == null) { Xceed.Wpf.Toolkit.MessageBox.Show(WpfProcessClass.DatabaseErrorInfoList[0].errormessage, WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK); return; }
                 else if (ds.Tables[0].Rows.Count == 0) return;
 
                 // to ensure the xml data did not know to out side source
@@ -347,8 +347,10 @@ namespace LandSurveyWpf.General
                 Generate_uiSubObjList();
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Xceed.Wpf.Toolkit.MessageBox.Show("UserCfg-02: " + ex.Message.ToString(), WpfProcessClass.AppTitle,
+                    System.Windows.MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
             }
         }
 
@@ -618,12 +620,24 @@ namespace LandSurveyWpf.General
                 }
 
                 //  PROCESS FOR SAVING USER IMAGE FILE FROM FILE TO FTP 
-                WebClient client = new WebClient()
+                try
                 {
-                    Credentials = new NetworkCredential(ftpuser, ftppass)
-                };
-
-                client.UploadFileAsync(new Uri(usrimgpath), "STOR", @fpath);
+                    using (WebClient client = new WebClient())
+                    {
+                        client.Credentials = new NetworkCredential(ftpuser, ftppass);
+                        client.UploadFile(new Uri(usrimgpath), "STOR", @fpath);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Xceed.Wpf.Toolkit.MessageBox.Show("UserCfg-03: " + ex.Message.ToString(), WpfProcessClass.AppTitle,
+                        MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
+                    return;
+                }
+                finally
+                {
+                    File.Delete(fpath);
+                }
 
                 Xceed.Wpf.Toolkit.MessageBox.Show("ছবি সঠিকভাবে সংরক্ষণ করা হয়েছে, ধন্যবাদ।",
                    WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK);
@@ -641,7 +655,7 @@ namespace LandSurveyWpf.General
                 {
                     Title = "Select an image file",
                     Filter =
-                        "All supported images|*.jpg;*.jpeg;*.png;*.gif;*.pdf|" +
+                        "All supported images|*.jpg;*.jpeg;*.png;*.gif|" +
                         "JPEG (*.jpg;*.jpeg)|*.jpg;*.jpeg|" +
                         "Portable Network Graphic (*.png)|*.png"
                 };
@@ -657,7 +671,7 @@ namespace LandSurveyWpf.General
                     return;
                 }
 
-                System.Drawing.Bitmap im = new System.Drawing.Bitmap(dlg.FileName);
+                using System.Drawing.Bitmap im = new System.Drawing.Bitmap(dlg.FileName);
 
                 System.Drawing.Bitmap b = im;
                 System.ComponentModel.TypeConverter tc = System.ComponentModel.TypeDescriptor.GetConverter(typeof(System.Drawing.Bitmap));

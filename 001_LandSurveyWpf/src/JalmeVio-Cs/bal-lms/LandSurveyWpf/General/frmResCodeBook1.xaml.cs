@@ -587,6 +587,7 @@ namespace LandSurveyWpf.General
             }
 
             if (curRow == "XXXXXXXXXXXX") return; // test if curRow not given incorrectly 
+            if (chkAdEd.Visibility != Visibility.Visible && triggerAct != "View") return;
 
             showTextBoxData(curRow);
             chkAdEd.IsChecked = true;
@@ -699,13 +700,13 @@ namespace LandSurveyWpf.General
             string Rescode1 = this.txtResCode1.Text.Trim() + this.txtResCode2.Text.Trim() + this.txtResCode3.Text.Trim() + this.txtResCode4.Text.Trim() + this.txtResCode5.Text.Trim();
             Rescode1 = UnicodeNumBan2Eng(Rescode1);
             // ignore invalid main groups
-            if ((Rescode1.Substring(2, 2) == "00" && Rescode1.Substring(4, 8) != "00000000") || (Rescode1.Substring(4, 3) == "000" && Rescode1.Substring(7, 5) != "00000") || (Rescode1.Substring(7, 2) == "00" && Rescode1.Substring(9, 3) != "000"))
+            if (Rescode1.Length != 12 || (Rescode1.Substring(2, 2) == "00" && Rescode1.Substring(4, 8) != "00000000") || (Rescode1.Substring(4, 3) == "000" && Rescode1.Substring(7, 5) != "00000") || (Rescode1.Substring(7, 2) == "00" && Rescode1.Substring(9, 3) != "000"))
             {
                 MessageBox.Show("অকার্য্যকর কোডটি সংরক্ষণ করা হয় নাই।\nকার্য্যকর কোড দিয়ে পুনরায় চেষ্টা করুণ, ধন্যবাদ।", WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
             // ignore repeated groups
-            if (this.txtResCode5.IsEnabled) { 
+            if (this.btnUpdate.Tag.ToString().Trim() == "Add") { 
                 List<ResInfCodeBook> res0 = LListResInfCodeBook[0].FindAll(x => x.rescode == Rescode1) ;
                 if(res0.Count>0)
                 { 
@@ -776,7 +777,7 @@ namespace LandSurveyWpf.General
 
                     if (tv0.Tag.ToString() == Rescode1)
                     {
-                        tv0.Header = nw.Header;
+                        tv0.Header = nw.Header; nw = tv0;
                         break;
                     }
                     if (tv0.Items.Count > 0) 
@@ -786,7 +787,7 @@ namespace LandSurveyWpf.General
 
                             if (tv1.Tag.ToString() == Rescode1)
                             {
-                                tv1.Header = nw.Header;
+                                tv1.Header = nw.Header; nw = tv1;
                                 break;
                             }
                             if (tv1.Items.Count > 0) 
@@ -795,7 +796,7 @@ namespace LandSurveyWpf.General
                                 {
                                     if (tv2.Tag.ToString() == Rescode1)
                                     {
-                                        tv2.Header = nw.Header;
+                                        tv2.Header = nw.Header; nw = tv2;
                                         break;
                                     }
                                     if (tv2.Items.Count > 0)
@@ -804,7 +805,7 @@ namespace LandSurveyWpf.General
                                         {
                                             if (tv3.Tag.ToString() == Rescode1)
                                             {
-                                                tv3.Header = nw.Header;
+                                                tv3.Header = nw.Header; nw = tv3;
                                                 break;
                                             }
                                             if (tv3.Items.Count > 0)
@@ -813,7 +814,7 @@ namespace LandSurveyWpf.General
                                                 {
                                                     if (tv4.Tag.ToString() == Rescode1)
                                                     {
-                                                        tv4.Header = nw.Header;
+                                                        tv4.Header = nw.Header; nw = tv4;
                                                         break;
                                                     }
                                                 }
@@ -882,7 +883,7 @@ namespace LandSurveyWpf.General
 
         private void DgvRes_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            if (dgvRes.SelectedItem == null) return;
+            if (dgvRes.SelectedItem == null || chkAdEd.Visibility != Visibility.Visible) return;
             this.chkAdEd.IsChecked = true;
             ChkAdEd_Click(null, null);
         }
