@@ -6,11 +6,11 @@ namespace LandSurveyWpf.LandInfo
 {
     public partial class frmEntryKhatian101 : UserControl
     {
-        // The view (frmEntryKhatian101View.xaml) has no x:Class, because the WpfApp piece declares the element fields itself:
+        // The view (frmEntryKhatian101.xaml) has no x:Class, because the Controls piece declares the element fields itself:
         // it is loaded into this control (its content, resources and names), then ConnectControls() finds the elements and wires their events.
         private void InitializeComponent()
         {
-            Application.LoadComponent(this, new Uri("/LandSurveyWpf;component/LandSurveyWpf/LandInfo/frmEntryKhatian101View.xaml", UriKind.Relative));
+            Application.LoadComponent(this, new Uri("/LandSurveyWpf;component/LandInfo/frmEntryKhatian101.xaml", UriKind.Relative));
             ConnectControls();
         }
     }
