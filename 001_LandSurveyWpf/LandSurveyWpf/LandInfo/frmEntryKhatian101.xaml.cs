@@ -219,7 +219,7 @@ namespace LandSurveyWpf.LandInfo
                 PanelVisible(stkpKhatEntry, false);
                 chkPrevKhatList.IsEnabled = true;
                 stkpKhatList.Visibility = chkPrevKhatList.IsChecked == true ? Visibility.Visible : Visibility.Collapsed;
-                PanelVisible(stkpPrint, chkPrevKhatList.IsChecked == true ? true : false);
+                PanelVisible(stkpPrint, chkPrevKhatList.IsChecked == true);
 
                 this.btnNewNext.Content = "এই খতিয়ান নির্বাচন করা হোক";
             }
