@@ -166,7 +166,7 @@ namespace LandSurveyWpf.LandInfo
             // Get information from combo box
             string rsnum1 = cmbRSNum.SelectedValue == null ? "" : cmbRSNum.SelectedValue.ToString();
             string unitcod1 = autoMouzaSearch.SelectedValue == null ? "" : autoMouzaSearch.SelectedValue.ToString();
-            string khtnum1 = AppCustomFunctions.UnicodeNumBan2Eng(((TextBox)txtKhtNum).Text.Trim());
+            string khtnum1 = AppCustomFunctions.UnicodeNumBan2Eng(txtKhtNum.Text.Trim());
             string rptName1 = ((ComboBoxItem)cmbRptName.SelectedItem).Tag.ToString();
             string rptsrt1 = ((ComboBoxItem)cmbRptName.SelectedItem).Uid.ToString();
             if (rptName1 == "KHATLIST")
