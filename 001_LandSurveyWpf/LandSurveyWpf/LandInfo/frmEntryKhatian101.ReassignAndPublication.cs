@@ -122,8 +122,8 @@ namespace LandSurveyWpf.LandInfo
             if (autoMouzaSearch.SelectedValue != null) unitcod11 = autoMouzaSearch.SelectedValue.ToString();
             if (unitcod11.Length == 0) return;
 
-            string moccaid1 = ((Button)sender).Name == "btnRemoveKhatLink" ? "REMOVELINK" : "ADDLINK";
-            ProcessAccessParams aPaviParam1 = uimLinf1.SetParamForUpdateKhatianLinks(WpfProcessClass.AppComCode, rsnum11, unitcod11, newKhatnum1, PSList1, moccaid1);
+            string addRemoveLink1 = ((Button)sender).Name == "btnRemoveKhatLink" ? "REMOVELINK" : "ADDLINK";
+            ProcessAccessParams aPaviParam1 = uimLinf1.SetParamForUpdateKhatianLinks(WpfProcessClass.AppComCode, rsnum11, unitcod11, newKhatnum1, PSList1, addRemoveLink1);
             DataSet DS1 = WpfProcessClass.GetLmsDataSet(aPaviParam1, "CLASS");
             if (DS1 == null) return;
 
