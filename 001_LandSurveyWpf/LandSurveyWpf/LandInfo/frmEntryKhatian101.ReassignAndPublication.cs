@@ -175,8 +175,7 @@ namespace LandSurveyWpf.LandInfo
 
         private void CmbKhatStatusFilter_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            System.Windows.Media.Brush SelectedItemForeground = ((ComboBoxItem)(cmbKhatStatusFilter.SelectedItem)).Foreground;
-            cmbKhatStatusFilter.Foreground = SelectedItemForeground;
+            cmbKhatStatusFilter.Foreground = ((ComboBoxItem)(cmbKhatStatusFilter.SelectedItem)).Foreground;
         }
 
         private void btnFinalPubKhat_Click(object sender, RoutedEventArgs e)
