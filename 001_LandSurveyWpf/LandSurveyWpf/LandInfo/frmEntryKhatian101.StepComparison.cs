@@ -97,8 +97,7 @@ namespace LandSurveyWpf.LandInfo
                         address01_sthru = address011 != Kown1[0].address01.Trim() && Kown1[0].address01.Trim().Length > 0 ? "Visible" : "Collapsed",
                         ownrarea_sthru = ownrarea1 != Kown1[0].ownrarea.Trim() && Kown1[0].ownrarea.Trim().Length > 0 ? "Visible" : "Collapsed",
                     };
-                    string tmpItemSTR = (tmpItem.ownname + tmpItem.gender + tmpItem.nidnum + tmpItem.bregnum + tmpItem.fathernam + tmpItem.mothernam + tmpItem.spousenam + tmpItem.phone01 + tmpItem.address01 + tmpItem.ownrarea);
-                    if (tmpItemSTR.Length > 0) KhatOwn1.Add(tmpItem);
+                    if ((tmpItem.ownname + tmpItem.gender + tmpItem.nidnum + tmpItem.bregnum + tmpItem.fathernam + tmpItem.mothernam + tmpItem.spousenam + tmpItem.phone01 + tmpItem.address01 + tmpItem.ownrarea).Length > 0) KhatOwn1.Add(tmpItem);
 
                     item.ownname_color = ownerName1 != Kown1[0].ownname.Trim() ? "Red" : item.ownname_color;
                     item.gender_color = gender1 != Kown1[0].gender.Trim() ? "Red" : item.gender_color;
@@ -262,8 +261,7 @@ namespace LandSurveyWpf.LandInfo
                         spltnum_sthru = spltnum1 != Kplt1[0].spltnum.Trim() && Kplt1[0].spltnum.Trim().Length > 0 ? "Visible" : "Collapsed",
                         cpltnum_sthru = cpltnum1 != Kplt1[0].cpltnum.Trim() && Kplt1[0].cpltnum.Trim().Length > 0 ? "Visible" : "Collapsed",
                     };
-                    string tmpItemSTR = (tmpItem.pltnum + tmpItem.kriuse + tmpItem.nkriuse + tmpItem.lutype + tmpItem.luname + tmpItem.tpltarea + tmpItem.khtshare + tmpItem.kpltarea + tmpItem.kpltrmrk + tmpItem.skhtnum + tmpItem.spltnum + tmpItem.cpltnum);
-                    if (tmpItemSTR.Length > 0) KhatOwn1.Add(tmpItem);
+                    if ((tmpItem.pltnum + tmpItem.kriuse + tmpItem.nkriuse + tmpItem.lutype + tmpItem.luname + tmpItem.tpltarea + tmpItem.khtshare + tmpItem.kpltarea + tmpItem.kpltrmrk + tmpItem.skhtnum + tmpItem.spltnum + tmpItem.cpltnum).Length > 0) KhatOwn1.Add(tmpItem);
 
                     item.pltnum_color = pltnum1 != Kplt1[0].pltnum.Trim() ? "Red" : item.pltnum_color;
                     item.kriuse_color = kriuse1 != Kplt1[0].kriuse.Trim() ? "Red" : item.kriuse_color;
