@@ -183,7 +183,7 @@ namespace LandSurveyWpf.LandInfo
         #region "Compare Plots Step1 With Step0"
         void ComparePlotsStep1WithStep0()
         {
-            List<KhatPlotListViewItem> KhatOwn1 = new List<KhatPlotListViewItem>();
+            List<KhatPlotListViewItem> KhatPlt1 = new List<KhatPlotListViewItem>();
             KhatPlotList1 = KhatPlotList1.FindAll(x => x.pltver == EntryEditStep1).ToList();
             foreach (var item in KhatPlotList1)
             {
@@ -261,7 +261,7 @@ namespace LandSurveyWpf.LandInfo
                         spltnum_sthru = spltnum1 != Kplt1[0].spltnum.Trim() && Kplt1[0].spltnum.Trim().Length > 0 ? "Visible" : "Collapsed",
                         cpltnum_sthru = cpltnum1 != Kplt1[0].cpltnum.Trim() && Kplt1[0].cpltnum.Trim().Length > 0 ? "Visible" : "Collapsed",
                     };
-                    if ((tmpItem.pltnum + tmpItem.kriuse + tmpItem.nkriuse + tmpItem.lutype + tmpItem.luname + tmpItem.tpltarea + tmpItem.khtshare + tmpItem.kpltarea + tmpItem.kpltrmrk + tmpItem.skhtnum + tmpItem.spltnum + tmpItem.cpltnum).Length > 0) KhatOwn1.Add(tmpItem);
+                    if ((tmpItem.pltnum + tmpItem.kriuse + tmpItem.nkriuse + tmpItem.lutype + tmpItem.luname + tmpItem.tpltarea + tmpItem.khtshare + tmpItem.kpltarea + tmpItem.kpltrmrk + tmpItem.skhtnum + tmpItem.spltnum + tmpItem.cpltnum).Length > 0) KhatPlt1.Add(tmpItem);
 
                     item.pltnum_color = pltnum1 != Kplt1[0].pltnum.Trim() ? "Red" : item.pltnum_color;
                     item.kriuse_color = kriuse1 != Kplt1[0].kriuse.Trim() ? "Red" : item.kriuse_color;
@@ -293,7 +293,7 @@ namespace LandSurveyWpf.LandInfo
                     item.cpltnum_color = "Red";
                 }
             }
-            foreach (var item in KhatOwn1) { KhatPlotList1.Add(item); }
+            foreach (var item in KhatPlt1) { KhatPlotList1.Add(item); }
 
             foreach (var itemk in BkpKhatPlotList1)
             {
