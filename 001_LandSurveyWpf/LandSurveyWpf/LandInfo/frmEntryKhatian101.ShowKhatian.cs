@@ -93,9 +93,9 @@ namespace LandSurveyWpf.LandInfo
                     WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Error); return false;
             }
 
-            string khtsurno1 = AppCustomFunctions.UnicodeNumEng2Ban(txtKhtNum.Text.Trim());
+            string khtnum1b = AppCustomFunctions.UnicodeNumEng2Ban(txtKhtNum.Text.Trim());
 
-            List<UserKhatListViewItem> UserKhatList2 = UserKhatList1.FindAll(x => x.rsnum == rsnum && x.unitcod == unitcod && x.khtnumb.Trim() == khtsurno1);
+            List<UserKhatListViewItem> UserKhatList2 = UserKhatList1.FindAll(x => x.rsnum == rsnum && x.unitcod == unitcod && x.khtnumb.Trim() == khtnum1b);
             AppCustomClasses.ProcessAccessParams parkht = uimLinf1.SetParamShowKhatianInfo(WpfProcessClass.AppComCode, "CURRENT", rsnum, unitcod, khtnum, shetnum);
             DataSet dskht = WpfProcessClass.GetLmsDataSet(parkht, "CLASS");
 
