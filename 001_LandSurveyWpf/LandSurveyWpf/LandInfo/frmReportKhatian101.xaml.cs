@@ -141,7 +141,7 @@ namespace LandSurveyWpf.LandInfo
             else if (autoArea1.Name.ToString() == "autoMouzaSearch")
             {
                 if (autoMouzaSearch.SelectedValue == null) { return; }
-                string unitcod1 = (string)autoMouzaSearch.SelectedValue.ToString();
+                string unitcod1 = autoMouzaSearch.SelectedValue.ToString();
                 List<AreaListViewItem> mouz2 = MouzaAreaList.FindAll(x => x.unitcod == unitcod1);
             }
             else
@@ -272,7 +272,7 @@ namespace LandSurveyWpf.LandInfo
         {
             Xceed.Wpf.Toolkit.WatermarkTextBox txtbox1 = (Xceed.Wpf.Toolkit.WatermarkTextBox)sender;
             txtbox1.Tag = LandSurveyCal.AppCustomFunctions.UnicodeNumBan2Eng(txtbox1.Text);
-            if ((string)txtbox1.Name == "txtKhatShare" && Decimal.TryParse("0" + txtbox1.Tag.ToString(), out decimal share1))
+            if (txtbox1.Name == "txtKhatShare" && Decimal.TryParse("0" + txtbox1.Tag.ToString(), out decimal share1))
             {
                 txtbox1.Tag = share1.ToString("###0.000");
             }
