@@ -846,8 +846,7 @@ namespace LandSurveyWpf.LandInfo
                     var option1 = ((ComboBoxItem)cmbOutputOption.SelectedItem).Tag.ToString().Trim();
                     if (option1 == "SS")
                     {
-                        string mode1 = "VIEWONLY";
-                        Param1 = uimLinf1.SetParamShowKhatianInfo(WpfProcessClass.AppComCode, "CURRENT", rsnum1, unitcod1, khatnum1, mode1);
+                        Param1 = uimLinf1.SetParamShowKhatianInfo(WpfProcessClass.AppComCode, "CURRENT", rsnum1, unitcod1, khatnum1, "VIEWONLY");
                         RecSet = WpfProcessClass.GetLmsDataSet(Param1, "CLASS");
                         if (RecSet == null || RecSet.Tables[0].Rows.Count == 0) { return; }
                         DataRow row = RecSet.Tables[0].Rows[0];
@@ -895,8 +894,7 @@ namespace LandSurveyWpf.LandInfo
                     if (RecSet == null) { return; }
                     List<RptKhatian1a> khatlist1a = LandSurveyCal.AppCustomFunctions.DataTableToList<RptKhatian1a>(RecSet.Tables[0]);
                     List<RptKhatian1b> khatlist1b = LandSurveyCal.AppCustomFunctions.DataTableToList<RptKhatian1b>(RecSet.Tables[1]);
-                    DateTime dtm = default(DateTime);
-                    List<ReportGeneralInfo> ReportInfo1 = WpfProcessClass.GetRptGenInfo(dtm, "");
+                    List<ReportGeneralInfo> ReportInfo1 = WpfProcessClass.GetRptGenInfo(default(DateTime), "");
                     string Pkhk = khatlist1b[0].pkhtnum.Trim().Length > 0 ? " (" : "";
                     string Pka = khatlist1b[0].pkhtnum.Trim().Length > 0 ? ")" : "";
                     ReportInfo1[0].RptParVal1 = "খতিয়ান নং - " + khatlist1b[0].pkhtnum.Trim() + Pkhk + LandSurveyCal.AppCustomFunctions.UnicodeNumEng2Ban(khatnum1) + Pka;
@@ -945,8 +943,7 @@ namespace LandSurveyWpf.LandInfo
                         listdata2,
                         listdata3
                     };
-                    DateTime dtm1 = default(DateTime);
-                    List<ReportGeneralInfo> rpt1 = WpfProcessClass.GetRptGenInfo(dtm1, "");
+                    List<ReportGeneralInfo> rpt1 = WpfProcessClass.GetRptGenInfo(default(DateTime), "");
                     string Pkhk1 = listdata3[0].pkhtnum.Trim().Length > 0 ? " (" : "";
                     string Pka1 = listdata3[0].pkhtnum.Trim().Length > 0 ? ")" : "";
                     rpt1[0].RptParVal1 = "খতিয়ান নং - " + listdata3[0].pkhtnum.Trim() + Pkhk1 + LandSurveyCal.AppCustomFunctions.UnicodeNumEng2Ban(khatnum1) + Pka1;
