@@ -598,7 +598,6 @@ namespace LandSurveyWpf.LandInfo
             dt = dt.AddDays(30);
             string todate1 = dt.ToString("dd-MMM-yyyy");
             string lusernam1 = "%";
-            string ZilaThanaMouzaName1 = this.ZilaThanaMouzaName1;
             string Rpttype1 = ((ComboBoxItem)cmbRptOption.SelectedItem).Tag.ToString();
             string khatnum1 = khatnum1b.Length == 0 ? "" : "খতিয়ান নম্বর - " + khatnum1b + " %";
             dgvLogInfo.ItemsSource = null;
