@@ -1477,12 +1477,10 @@ namespace LandSurveyWpf.LandInfo
         private void ChkAlldgvKhatList_Click(object sender, RoutedEventArgs e)
         {
             dgvKhatList.ItemsSource = null;
-            int mark1 = 0;
-            mark1 = ((CheckBox)sender).IsChecked == true ? 1 : 0;
+            int mark1 = ((CheckBox)sender).IsChecked == true ? 1 : 0;
             int slnum1 = 1;
             foreach (RptKhatianList1 row in KhatianTransList1)
             {
-                row.mark1 = 0;
                 row.mark1 = mark1;
                 slnum1++;
             }
