@@ -627,10 +627,10 @@ namespace LandSurveyWpf.LandInfo
         }
         private void ViewPrintEntPlotList01(string rsnum1, string unitcod1, string rptName1)
         {
-            string khtnum1 = "";
-            if (autoSheetSearch.SelectedValue != null) khtnum1 = autoSheetSearch.SelectedValue.ToString();
+            string shetnum1 = "";
+            if (autoSheetSearch.SelectedValue != null) shetnum1 = autoSheetSearch.SelectedValue.ToString();
             if (unitcod1.Length == 0) return;
-            ProcessAccessParams Param1 = uimLinf1.SetParamShowEntPlotList(WpfProcessClass.AppComCode, rsnum1, unitcod1, khtnum1);
+            ProcessAccessParams Param1 = uimLinf1.SetParamShowEntPlotList(WpfProcessClass.AppComCode, rsnum1, unitcod1, shetnum1);
             DataSet RecSet = WpfProcessClass.GetLmsDataSet(Param1, "CLASS");
             if (RecSet == null) { return; }
             List<RptEntPlotList1> detailsList1 = LandSurveyCal.AppCustomFunctions.DataTableToList<RptEntPlotList1>(RecSet.Tables[0]).ToList();
@@ -1103,14 +1103,14 @@ namespace LandSurveyWpf.LandInfo
             string rsnum1 = (cmbRSNum.SelectedValue ?? "").ToString();
             string unitcod1 = "";
             if (autoMouzaSearch.SelectedValue != null) unitcod1 = autoMouzaSearch.SelectedValue.ToString();
-            string khatnum1 = "";
-            if (autoSheetSearch.SelectedValue != null) khatnum1 = autoSheetSearch.SelectedValue.ToString();
+            string shetnum1 = "";
+            if (autoSheetSearch.SelectedValue != null) shetnum1 = autoSheetSearch.SelectedValue.ToString();
             if (unitcod1.Length == 0) { return; }
-            string shetnum1 = cmbLanType.SelectedItem == null ? "00" : ((ComboBoxItem)cmbLanType.SelectedItem).Tag.ToString();
-            shetnum1 = shetnum1 == "00" ? "%" : shetnum1;
+            string lantype1 = cmbLanType.SelectedItem == null ? "00" : ((ComboBoxItem)cmbLanType.SelectedItem).Tag.ToString();
+            lantype1 = lantype1 == "00" ? "%" : lantype1;
             string khtstats1 = ((ComboBoxItem)cmbKhatStatus.SelectedItem).Content.ToString().Trim();
             khtstats1 = khtstats1.Length == 0 ? "%" : khtstats1;
-            ProcessAccessParams Param1 = uimLinf1.SetParamShowKhatianTransList(WpfProcessClass.AppComCode, rsnum1, unitcod1, khatnum1, shetnum1, khtstats1);
+            ProcessAccessParams Param1 = uimLinf1.SetParamShowKhatianTransList(WpfProcessClass.AppComCode, rsnum1, unitcod1, shetnum1, lantype1, khtstats1);
             DataSet RecSet = WpfProcessClass.GetLmsDataSet(Param1, "CLASS");
             if (RecSet == null) { return; }
             if (RecSet.Tables[0].Rows.Count == 0) { return; }
