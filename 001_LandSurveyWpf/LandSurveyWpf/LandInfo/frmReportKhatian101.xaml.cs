@@ -1066,8 +1066,8 @@ namespace LandSurveyWpf.LandInfo
             List<KhatOwnerListViewItem> Owner1 = KhatOwnerList1.FindAll(x => x.ownver == StatusStep1).ToList();
             foreach (var row in Owner1)
             {
-                bool TestC = decimal.TryParse(LandSurveyCal.AppCustomFunctions.UnicodeNumBan2Eng(row.ownrarea), out decimal PltBlkNA);
-                TotAreaO = TotAreaO + PltBlkNA;
+                bool TestC = decimal.TryParse(LandSurveyCal.AppCustomFunctions.UnicodeNumBan2Eng(row.ownrarea), out decimal OwnrArea);
+                TotAreaO = TotAreaO + OwnrArea;
             }
             KhatOwnerList1 = KhatOwnerList1.OrderBy(x => int.Parse(LandSurveyCal.AppCustomFunctions.UnicodeNumBan2Eng(x.ownrgrp))).ThenBy(y => int.Parse(LandSurveyCal.AppCustomFunctions.UnicodeNumBan2Eng(y.ownrnum))).ThenByDescending(z => z.ownver).ToList();
         }
