@@ -478,7 +478,7 @@ namespace LandSurveyWpf.LandInfo
             pltnum = pltnum.Length == 0 ? "%" : pltnum;
             string sSkhatnum = txtSKhtNum.Text.Trim();
             string sPlotnum = txtSPltNum.Text.Trim();
-            string cSkhatnum = txtCPltNum.Text.Trim();
+            string cPlotnum = txtCPltNum.Text.Trim();
 
             string lantype1 = this.cmbLanType.SelectedItem == null ? "00" : ((ComboBoxItem)this.cmbLanType.SelectedItem).Tag.ToString().Trim();
             lantype1 = lantype1 == "00" ? "%" : lantype1;
@@ -488,7 +488,7 @@ namespace LandSurveyWpf.LandInfo
             ProcessAccessParams processAccessParams = uimLinf1.SetParamSearchKhatianInfo(WpfProcessClass.AppComCode, rsnum, unitcod, khatnum, khatstatus,
                                                                             ownename1, fathname1, mothname1, spousename1,
                                                                             natidnum, regnum, address1,
-                                                                            pltnum, sSkhatnum, sPlotnum, cSkhatnum,
+                                                                            pltnum, sSkhatnum, sPlotnum, cPlotnum,
                                                                             lantype1, mobileno1);
             DataSet ResultDataSet = WpfProcessClass.GetLmsDataSet(processAccessParams, "CLASS");
             if (ResultDataSet == null) { return; }
