@@ -136,7 +136,7 @@ namespace LandSurveyWpf.LandInfo
             MenuItem mnu1 = (MenuItem)sender;
             string areaType1 = mnu1.Uid.ToString();
             UserControls.AutoComplete auto1 = (areaType1 == "District" ? autoDistSearch : (areaType1 == "Thana" ? autoThanaSearch : autoMouzaSearch));
-            auto1.ItemsSource = (areaType1 == "District" ? (System.Collections.IEnumerable)WpfProcessClass.DistrictAreaList
+            auto1.ItemsSource = (areaType1 == "District" ? WpfProcessClass.DistrictAreaList
                 : (areaType1 == "Thana" ? WpfProcessClass.ThanaAreaList : MouzaAreaList));
             auto1.SelectedValue = mnu1.Tag.ToString().Trim();
             auto1.ToolTip = mnu1.Header.ToString().Trim();
