@@ -23,7 +23,6 @@ namespace LandSurveyWpf
             string[] arguments = Environment.GetCommandLineArgs();
             startParm = arguments.Length > 1 ? arguments[1] : "NOTHING";
 
-            startParm = arguments.Length > 1 ? arguments[1] : "NOTHING";
             startParm = "landsurvey"; 
             GetAppConfigInfo();
 
