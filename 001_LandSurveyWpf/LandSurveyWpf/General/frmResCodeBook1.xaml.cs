@@ -113,8 +113,7 @@ namespace LandSurveyWpf.General
         }
         private void GetResInfData(string mGrp1)
         {
-            string lvl1 = "";
-            lvl1 = chkLevel1.IsChecked == true ? "1" : "1";
+            string lvl1 = "1";
             lvl1 = chkLevel2.IsChecked == true ? "12" : lvl1;
             lvl1 = chkLevel3.IsChecked == true ? "123" : lvl1;
             lvl1 = chkLevel4.IsChecked == true ? "1234" : lvl1;
@@ -167,8 +166,7 @@ namespace LandSurveyWpf.General
             mGrp1 = (mGrp1.Length == 7 && mGrp1.Substring(4, 3) == "000") ? mGrp1.Substring(0, 4) : mGrp1;
             mGrp1 = (mGrp1.Length == 4 && mGrp1.Substring(2, 2) == "00") ? mGrp1.Substring(0, 2) : mGrp1;
 
-            string lvl1 = "";
-            lvl1 = chkLevel1.IsChecked == true ? "১" : "১";
+            string lvl1 = "১";
             lvl1 = chkLevel2.IsChecked == true ? "২" : lvl1;
             lvl1 = chkLevel3.IsChecked == true ? "৩" : lvl1;
             lvl1 = chkLevel4.IsChecked == true ? "৪" : lvl1;
@@ -496,7 +494,7 @@ namespace LandSurveyWpf.General
 
         private void btnExpandCollapse_Click(object sender, RoutedEventArgs e)
         {
-            bool expandcollapse = ((Button)sender).Name == "btnExpandAll" ? true : false;
+            bool expandcollapse = ((Button)sender).Name == "btnExpandAll";
             foreach (TreeViewItem treevX in treeRes.Items) TreeViewItemsExpandCollapse(treevX, expandcollapse);
         }
         private void TreeViewItemsExpandCollapse(TreeViewItem treevX, bool ExpandCollapse = false)
