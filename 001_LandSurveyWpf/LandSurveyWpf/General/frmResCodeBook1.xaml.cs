@@ -763,9 +763,7 @@ namespace LandSurveyWpf.General
 
             string slnExist = Rescode1.Substring(4, 8) == "00000000" ? Rescode1.Substring(0, 2) + "0000000000" : Rescode1.Substring(7, 5) == "00000" ? Rescode1.Substring(0, 4) + "00000000" : Rescode1.Substring(9, 3) == "000" ? Rescode1.Substring(0, 7) + "00000" : Rescode1.Substring(0, 9) + "000";
 
-            TreeView treeX = null;
-            TreeView treeX01 = treeRes;
-            treeX = treeX01;
+            TreeView treeX = treeRes;
             if (treeX == null) return;
 
             if (AddEdit1.Contains("Edit"))
