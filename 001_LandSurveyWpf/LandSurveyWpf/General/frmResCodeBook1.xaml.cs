@@ -656,8 +656,8 @@ namespace LandSurveyWpf.General
 
         private void btnRes_Click(object sender, RoutedEventArgs e)
         {
-            string this01 = ((Button)sender).Name.ToString().Trim();
-            switch (this01)
+            string btnName = ((Button)sender).Name.ToString().Trim();
+            switch (btnName)
             {
                 case "btnAdd":
                     this.spnlCodeEntry.IsEnabled = true;
