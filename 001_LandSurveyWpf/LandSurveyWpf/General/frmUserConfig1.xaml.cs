@@ -339,7 +339,7 @@ namespace LandSurveyWpf.General
                 foreach (UserInterfaceAuth.uiObjInfo mitem in uiModuleList)
                 {
                     List<UserInterfaceAuth.uiObjInfo> witem = uiObjList.FindAll(x => x.moduleid == mitem.moduleid && x.objallow);
-                    mitem.objallow = witem.Count > 0 ? true : false;
+                    mitem.objallow = witem.Count > 0;
                 }
 
                 dgModule.Items.Refresh();
@@ -519,7 +519,7 @@ namespace LandSurveyWpf.General
         {
             string uiallow = lblHeaderAllow.Tag.ToString();
             foreach (UserInterfaceAuth.uiObjInfo item in uiSubObjList)
-                item.objallow = (uiallow == "None" ? true : false);
+                item.objallow = (uiallow == "None");
 
             if (dgvPermission.Items.Count > 0)
             {
@@ -535,7 +535,7 @@ namespace LandSurveyWpf.General
         {
             string uiallow = lblHeaderAllModule.Tag.ToString();
             foreach (UserInterfaceAuth.uiObjInfo item in uiModuleList)
-                item.objallow = (uiallow == "None" ? true : false);
+                item.objallow = (uiallow == "None");
 
             if (dgModule.Items.Count > 0)
             {
