@@ -673,9 +673,8 @@ namespace LandSurveyWpf.General
 
                 using System.Drawing.Bitmap im = new System.Drawing.Bitmap(dlg.FileName);
 
-                System.Drawing.Bitmap b = im;
                 System.ComponentModel.TypeConverter tc = System.ComponentModel.TypeDescriptor.GetConverter(typeof(System.Drawing.Bitmap));
-                string xstring = Convert.ToBase64String((byte[])tc.ConvertTo(b, typeof(byte[])));
+                string xstring = Convert.ToBase64String((byte[])tc.ConvertTo(im, typeof(byte[])));
 
                 byte[] bytes2 = Convert.FromBase64String(xstring);
                 var ms = new MemoryStream(bytes2);
