@@ -68,8 +68,8 @@ namespace LandSurveyWpf.LandInfo
                     return;
                 }
 
-                ProcessAccessParams aPaviParam11 = uimLinf1.SetParamForReassignPrimaryKhatianNum(WpfProcessClass.AppComCode, rsnum11, unitcod11, KhatianTransList11);
-                DataSet DS11 = WpfProcessClass.GetLmsDataSet(aPaviParam11, "CLASS");
+                ProcessAccessParams pap11 = uimLinf1.SetParamForReassignPrimaryKhatianNum(WpfProcessClass.AppComCode, rsnum11, unitcod11, KhatianTransList11);
+                DataSet DS11 = WpfProcessClass.GetLmsDataSet(pap11, "CLASS");
                 if (DS11 == null)
                 {
                     if (WpfProcessClass.DatabaseErrorInfoList.Count > 0) MessageBox.Show("তথ্য বিভ্রাটের কারনে সংরক্ষণ করা যাচ্ছে না।\nতথ্যাদি পরিক্ষা ও সংশোধন করে পুনরায় চেষ্টা করুণ, ধন্যবাদ।", WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
@@ -123,8 +123,8 @@ namespace LandSurveyWpf.LandInfo
             if (unitcod11.Length == 0) return;
 
             string addRemoveLink1 = ((Button)sender).Name == "btnRemoveKhatLink" ? "REMOVELINK" : "ADDLINK";
-            ProcessAccessParams aPaviParam1 = uimLinf1.SetParamForUpdateKhatianLinks(WpfProcessClass.AppComCode, rsnum11, unitcod11, newKhatnum1, PSList1, addRemoveLink1);
-            DataSet DS1 = WpfProcessClass.GetLmsDataSet(aPaviParam1, "CLASS");
+            ProcessAccessParams pap1 = uimLinf1.SetParamForUpdateKhatianLinks(WpfProcessClass.AppComCode, rsnum11, unitcod11, newKhatnum1, PSList1, addRemoveLink1);
+            DataSet DS1 = WpfProcessClass.GetLmsDataSet(pap1, "CLASS");
             if (DS1 == null) return;
 
             BtnFilterList_Click(null, null);
@@ -144,8 +144,8 @@ namespace LandSurveyWpf.LandInfo
             if (autoMouzaSearch.SelectedValue != null) unitcod11 = autoMouzaSearch.SelectedValue.ToString();
             if (unitcod11.Length == 0) return;
 
-            ProcessAccessParams aPaviParam1 = uimLinf1.SetParamForReplaceKhatianNumber(WpfProcessClass.AppComCode, rsnum11, unitcod11, existKhatnum1, renamedKhatnum1);
-            DataSet DS1 = WpfProcessClass.GetLmsDataSet(aPaviParam1, "CLASS");
+            ProcessAccessParams pap1 = uimLinf1.SetParamForReplaceKhatianNumber(WpfProcessClass.AppComCode, rsnum11, unitcod11, existKhatnum1, renamedKhatnum1);
+            DataSet DS1 = WpfProcessClass.GetLmsDataSet(pap1, "CLASS");
 
             if (DS1 == null)
             {
@@ -204,8 +204,8 @@ namespace LandSurveyWpf.LandInfo
                     return;
                 }
 
-                ProcessAccessParams aPaviParam1 = uimLinf1.SetParamForKhatianFinalPublication(WpfProcessClass.AppComCode, rsnum11, unitcod11, KhatianTransList11);
-                DataSet DS1 = WpfProcessClass.GetLmsDataSet(aPaviParam1, "CLASS");
+                ProcessAccessParams pap1 = uimLinf1.SetParamForKhatianFinalPublication(WpfProcessClass.AppComCode, rsnum11, unitcod11, KhatianTransList11);
+                DataSet DS1 = WpfProcessClass.GetLmsDataSet(pap1, "CLASS");
                 if (DS1 == null)
                 {
                     if (WpfProcessClass.DatabaseErrorInfoList.Count > 0) MessageBox.Show("তথ্য বিভ্রাটের কারনে সংরক্ষণ করা যাচ্ছে না।\nতথ্যাদি পরিক্ষা ও সংশোধন করে পুনরায় চেষ্টা করুণ, ধন্যবাদ।", WpfProcessClass.AppTitle, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
@@ -382,9 +382,9 @@ namespace LandSurveyWpf.LandInfo
             string khatnum2 = AppCustomFunctions.UnicodeNumEng2Ban(txtKhtNum.Text.Trim());
             List<uimLisLandInfo.UserKhatListViewItem> PSList1 = UserKhatList1.FindAll(x => x.rsnum == rsnum11 && x.unitcod == unitcod11 && x.khtnumb.Trim() == khatnum2);
 
-            ProcessAccessParams aPaviParam1 = uimLinf1.SetParamShowKhatianInfo(WpfProcessClass.AppComCode, "REMARKS", rsnum11, unitcod11, khatnum1, selsheet);
+            ProcessAccessParams pap1 = uimLinf1.SetParamShowKhatianInfo(WpfProcessClass.AppComCode, "REMARKS", rsnum11, unitcod11, khatnum1, selsheet);
 
-            DataSet DS1 = WpfProcessClass.GetLmsDataSet(aPaviParam1, "CLASS");
+            DataSet DS1 = WpfProcessClass.GetLmsDataSet(pap1, "CLASS");
             if (DS1 == null)
             {
                 if (WpfProcessClass.DatabaseErrorInfoList.Count > 0)

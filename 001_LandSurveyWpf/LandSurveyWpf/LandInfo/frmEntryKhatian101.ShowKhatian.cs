@@ -160,7 +160,7 @@ namespace LandSurveyWpf.LandInfo
             List<MapSheetInfoList> MapSheetInfoList2 = MapSheetInfoList1.FindAll(x => x.rsnum == rsnum && x.unitcod == unitcod).ToList();
             autoSheetSearch.ItemsSource = MapSheetInfoList2; autoSheetSearch.SelectedValue = dr["shetnum"].ToString().Trim();
             txtKhatRmrk.Text = dr["kremark"].ToString().Trim();
-            cmbLanType.IsEnabled = (EntryEditStep1 <= 1 || chkSpecialEdit.IsChecked == true) ? true : false;
+            cmbLanType.IsEnabled = (EntryEditStep1 <= 1 || chkSpecialEdit.IsChecked == true);
 
             tabOwnerEntry.Visibility = Visibility.Visible; tabPlotEntry.Visibility = Visibility.Visible;
             dgvOwner.ItemsSource = null; dgvPlot.ItemsSource = null; dgvPrimaryOwner.ItemsSource = null; dgvPrimaryPlot.ItemsSource = null;
@@ -218,8 +218,8 @@ namespace LandSurveyWpf.LandInfo
             stkpPrimaryUpdatePanel.Visibility = khtsts == sts && UserKhatList2.Count > 0 ? Visibility.Visible : Visibility.Hidden;
             stkpOwnerUpdatePanel.Visibility = khtsts == sts && UserKhatList2.Count > 0 ? Visibility.Visible : Visibility.Hidden;
             stkpPlotUpdatePanel.Visibility = khtsts == sts && UserKhatList2.Count > 0 ? Visibility.Visible : Visibility.Hidden;
-            btnOwnerDelete.IsEnabled = khtsts == sts && UserKhatList2.Count > 0 ? true : false;
-            btnPlotDelete.IsEnabled = khtsts == sts && UserKhatList2.Count > 0 ? true : false;
+            btnOwnerDelete.IsEnabled = khtsts == sts && UserKhatList2.Count > 0;
+            btnPlotDelete.IsEnabled = khtsts == sts && UserKhatList2.Count > 0;
 
             if (chkSpecialEdit.IsChecked == true && EntryEditStep1 == 2 && khtsts == "খসড়া প্রকাশনা স্তর" && (sts == "খসড়া প্রকাশনা স্তর" || sts == "খসড়া প্রকাশনা সম্পাদিত") ||
                 EntryEditStep1 == 5 && khtsts == "চূড়ান্ত প্রকাশনা স্তর" && (sts == "চূড়ান্ত প্রকাশনা স্তর" || sts == "চূড়ান্ত প্রকাশনা সম্পাদিত"))

@@ -370,7 +370,7 @@ namespace LandSurveyWpf.LandInfo
 
             List<AreaListViewItem> Area1 = MouzaAreaList.FindAll(x => x.unitcod == unitcod1).ToList();
             MouzaEntryStatus = Area1[0].ursstatus.Trim();
-            IsEntryEditBlockd = MouzaEntryStatus.Contains("চলমান") ? false : true;            
+            IsEntryEditBlockd = !MouzaEntryStatus.Contains("চলমান");            
             if (MouzaEntryStatus == "খসড়া প্রকাশনা সম্পাদিত" && EntryEditStep1 == 3) IsEntryEditBlockd = false;
 
             ProcessAccessParams ProcAccParams1 = uimLinf1.SetParamShowUserKhatianInfo(WpfProcessClass.AppComCode, rsnum1, unitcod1, khtstatus1, usrid1);
