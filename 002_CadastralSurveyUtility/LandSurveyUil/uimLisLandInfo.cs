@@ -1162,7 +1162,7 @@ namespace LandSurveyUil
                     if (LPLDif.Count > 0)
                     {
                         ExchangePlotColor(itmp1, LPLDif[0]);
-                        SetPlotStricThtue(itmp1, LPLDif[0]);
+                        SetPlotStrikeThrough(itmp1, LPLDif[0]);
                     }
                 }
             }
@@ -1181,7 +1181,7 @@ namespace LandSurveyUil
                 itmp1.spltnum_color = itmp1.spltnum.Trim() == itmp0.spltnum.Trim() ? itmp0.spltnum_color : itmp1.spltnum_color;
                 itmp1.cpltnum_color = itmp1.cpltnum.Trim() == itmp0.cpltnum.Trim() ? itmp0.cpltnum_color : itmp1.cpltnum_color;
             }
-            public void SetPlotStricThtue(KhatPlotListViewItem itmp1, KhatPlotListViewItem itmp0)
+            public void SetPlotStrikeThrough(KhatPlotListViewItem itmp1, KhatPlotListViewItem itmp0)
             {
                 itmp0.pltnum = itmp1.pltnum.Trim() == itmp0.pltnum.Trim() ? "" : itmp0.pltnum;
                 itmp0.kriuse = itmp1.kriuse.Trim() == itmp0.kriuse.Trim() ? "" : itmp0.kriuse;
@@ -1221,7 +1221,7 @@ namespace LandSurveyUil
                     if (LOLDif.Count > 0)
                     {
                         ExchangeOwnerColor(itmo1, LOLDif[0]);
-                        SetOwnerStricThtue(itmo1, LOLDif[0]);
+                        SetOwnerStrikeThrough(itmo1, LOLDif[0]);
                     }
                 }
             }
@@ -1238,7 +1238,7 @@ namespace LandSurveyUil
                 itmo1.address01_color = itmo1.address01.Trim() == itmo0.address01.Trim() ? itmo0.address01_color : itmo1.address01_color;
                 itmo1.ownrarea_color = itmo1.ownrarea.Trim() == itmo0.ownrarea.Trim() ? itmo0.ownrarea_color : itmo1.ownrarea_color;
             }
-            public void SetOwnerStricThtue(KhatOwnerListViewItem itmo1, KhatOwnerListViewItem itmo0)
+            public void SetOwnerStrikeThrough(KhatOwnerListViewItem itmo1, KhatOwnerListViewItem itmo0)
             {
                 itmo0.ownname = itmo1.ownname.Trim() == itmo0.ownname.Trim() ? "" : itmo0.ownname;
                 itmo0.gender = itmo1.gender.Trim() == itmo0.gender.Trim() ? "" : itmo0.gender;

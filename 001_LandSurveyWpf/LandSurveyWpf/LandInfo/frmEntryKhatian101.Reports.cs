@@ -61,7 +61,7 @@ namespace LandSurveyWpf.LandInfo
                         "", "", "", "", "", "", "", "", "", "", // Previuos and Current Deafult Filed
                         ccolor, "Collapsed"); // Previuos and Current Deafult Filed
 
-                        BkpOKInfo.SetOwnerStricThtue(nitm, stitm);
+                        BkpOKInfo.SetOwnerStrikeThrough(nitm, stitm);
                         if ((stitm.ownname + stitm.gender + stitm.nidnum + stitm.bregnum + stitm.fathernam + stitm.mothernam + stitm.spousenam + stitm.phone01 + stitm.address01 + stitm.ownrarea).Length > 0) 
                         {
                             KhatOwnerList1.Add(stitm);
@@ -125,7 +125,7 @@ namespace LandSurveyWpf.LandInfo
                         "", "", "", "", "", "", "", "", "", // Previuos and Current Deafult Filed
                         "", "", "", "", "", "", "", // Previuos and Current Deafult Filed
                         ccolor, "Collapsed"); // Previuos and Current Deafult Filed
-                        BkpOKInfo.SetPlotStricThtue(nitm, stitm);
+                        BkpOKInfo.SetPlotStrikeThrough(nitm, stitm);
                         if ((stitm.pltnum + stitm.lucode + stitm.tpltarea + stitm.khtshare + stitm.kpltarea + stitm.kpltrmrk + stitm.skhtnum + stitm.spltnum + stitm.cpltnum).Length > 0)
                         {
                             KhatPlotList1.Add(stitm);
