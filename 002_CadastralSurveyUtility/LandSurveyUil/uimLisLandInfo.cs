@@ -16,17 +16,17 @@ namespace LandSurveyUil
         (string _CompCode, string _rsnum1, string _unitcod1, string _shetnum1, string _lantype1, string _khtstatus1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
-            rptKLR1.ProcID = "KHATIANLIST01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _shetnum1;
-            rptKLR1.parm04 = _lantype1;
-            rptKLR1.parm05 = _khtstatus1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
+            parms1.ProcID = "KHATIANLIST01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _shetnum1;
+            parms1.parm04 = _lantype1;
+            parms1.parm05 = _khtstatus1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the khatian transfer plot list 
@@ -34,15 +34,15 @@ namespace LandSurveyUil
           string _CompCode, string _rsnum1, string _unitcod1, string _shetnum1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
-            rptKLR1.ProcID = "ENTPLOTLIST01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _shetnum1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
+            parms1.ProcID = "ENTPLOTLIST01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _shetnum1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the khatian verify
@@ -50,15 +50,15 @@ namespace LandSurveyUil
            string _CompCode, string _rsnum1, string _unitcod1, string _verify1 = "")
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
-            rptKLR1.ProcID = "KHATVERIFY01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _verify1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
+            parms1.ProcID = "KHATVERIFY01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _verify1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the khatian info 
@@ -70,16 +70,16 @@ namespace LandSurveyUil
             string ProcedureID1 = _khtver.Contains("DATA") ? "INDKHATIAN" + _khtver :
                 _khtver.Contains("REMARKS") ? "INDKHATIANRMRK01" : _khtver.Contains("BACKUPS01") ? "INDKHATIANBKPS01" : "INDKHATIANINF01";
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
-            rptKLR1.ProcID = ProcedureID1;
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _khatnum1;
-            rptKLR1.parm04 = _shetnum1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
+            parms1.ProcID = ProcedureID1;
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _khatnum1;
+            parms1.parm04 = _shetnum1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the khatian owner info 
@@ -87,15 +87,15 @@ namespace LandSurveyUil
            string _CompCode, string _rsnum1, string _unitcod1, string _khatnum1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
-            rptKLR1.ProcID = "INDKHATOWNERINF01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _khatnum1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
+            parms1.ProcID = "INDKHATOWNERINF01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _khatnum1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the khatian info print 
@@ -104,15 +104,15 @@ namespace LandSurveyUil
            string _khatnum1, string _printtype1 = "STANDARD")
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
-            rptKLR1.ProcID = _printtype1 == "DRAFT" ? "DRAFTKHATIAN01" : "KHATIANPRINT01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _khatnum1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
+            parms1.ProcID = _printtype1 == "DRAFT" ? "DRAFTKHATIAN01" : "KHATIANPRINT01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _khatnum1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam to update the khatian status with same name
@@ -525,14 +525,14 @@ namespace LandSurveyUil
            string _CompCode, string _rsnum1, string _unitcod1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
-            rptKLR1.ProcID = "MAPINFOLIST01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
+            parms1.ProcID = "MAPINFOLIST01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the plot data sheet list 
@@ -540,15 +540,15 @@ namespace LandSurveyUil
            string _CompCode, string _rsnum1, string _unitcod1, string _shetnum1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
-            rptKLR1.ProcID = "PLOTDATASHEET01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _shetnum1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
+            parms1.ProcID = "PLOTDATASHEET01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _shetnum1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the map data sheet list 
@@ -556,15 +556,15 @@ namespace LandSurveyUil
            string _CompCode, string _rsnum1, string _unitcod1, string _shetnum1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
-            rptKLR1.ProcID = "MAPDATASHEET01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _shetnum1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
+            parms1.ProcID = "MAPDATASHEET01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _shetnum1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the survey thana info list 
@@ -572,13 +572,13 @@ namespace LandSurveyUil
            string _CompCode, string _rsnum1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
-            rptKLR1.ProcID = "ALLSURVEYTHANALIST01";
-            rptKLR1.parm01 = _rsnum1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
+            parms1.ProcID = "ALLSURVEYTHANALIST01";
+            parms1.parm01 = _rsnum1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the rs mouza info list 
@@ -586,14 +586,14 @@ namespace LandSurveyUil
            string _CompCode, string _rsnum1, string _unitcod1, string _listtype1 = "GENERAL")
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
-            rptKLR1.ProcID = _listtype1 == "GENERAL" ? "INDTHANARSLIST01" : "SURVEYMOUZALIST01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
+            parms1.ProcID = _listtype1 == "GENERAL" ? "INDTHANARSLIST01" : "SURVEYMOUZALIST01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the khatian plot data 
@@ -604,19 +604,19 @@ namespace LandSurveyUil
             // get dataset containing all params to update in khatinfo
             DataSet parmXml01 = GetPlotDataSetFromList(_PlotDataList1);
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
-            rptKLR1.ProcID = "UPDATE_PLOT_DATA01"; 
-            rptKLR1.parmXml01 = parmXml01;
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _shetnum1;
-            rptKLR1.parm04 = _usrid1;
-            rptKLR1.parm05 = _usrses1;
-            rptKLR1.parm06 = _termid1;
-            rptKLR1.parm10 = _AddEdit1;
-            return rptKLR1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
+            parms1.ProcID = "UPDATE_PLOT_DATA01"; 
+            parms1.parmXml01 = parmXml01;
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _shetnum1;
+            parms1.parm04 = _usrid1;
+            parms1.parm05 = _usrses1;
+            parms1.parm06 = _termid1;
+            parms1.parm10 = _AddEdit1;
+            return parms1;
         }
 
         // function to make dataset from datagrid items to to add data entities
@@ -657,21 +657,21 @@ namespace LandSurveyUil
             // get dataset containing all params to update in khatinfo
             DataSet parmXml01 = _MapDataList1.Count == 0 ? null : GetMapDataSetFromList(_MapDataList1);
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
-            rptKLR1.ProcID = "UPDATE_MAP_DATA01";
-            rptKLR1.parmXml01 = parmXml01;
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _shetnum1;
-            rptKLR1.parm04 = _mapref1;
-            rptKLR1.parm05 = _mapurl1;
-            rptKLR1.parm06 = _usrid1;
-            rptKLR1.parm07 = _usrses1;
-            rptKLR1.parm08 = _termid1;
-            rptKLR1.parm10 = _AddEdit1;
-            return rptKLR1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
+            parms1.ProcID = "UPDATE_MAP_DATA01";
+            parms1.parmXml01 = parmXml01;
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _shetnum1;
+            parms1.parm04 = _mapref1;
+            parms1.parm05 = _mapurl1;
+            parms1.parm06 = _usrid1;
+            parms1.parm07 = _usrses1;
+            parms1.parm08 = _termid1;
+            parms1.parm10 = _AddEdit1;
+            return parms1;
         }
 
         // function to make mapfile info dataset
@@ -715,21 +715,21 @@ namespace LandSurveyUil
             // get dataset containing all params to update in khatinfo
             DataSet parmXml01 = GetMapFilesInfoDataSetFromList(_MapDataList1);
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
-            rptKLR1.ProcID = "UPDATE_MAP_FILESINFO01";
-            rptKLR1.parmXml01 = parmXml01;
-            rptKLR1.parm01 = _unitcod1;
-            rptKLR1.parm02 = _rsnum1;
-            rptKLR1.parm03 = _shetnum1;
-            rptKLR1.parm04 = _mapref1;
-            rptKLR1.parm05 = _mapurl1;
-            rptKLR1.parm06 = _usrid1;
-            rptKLR1.parm07 = _usrses1;
-            rptKLR1.parm08 = _termid1;
-            rptKLR1.parm10 = _AddEdit1;
-            return rptKLR1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
+            parms1.ProcID = "UPDATE_MAP_FILESINFO01";
+            parms1.parmXml01 = parmXml01;
+            parms1.parm01 = _unitcod1;
+            parms1.parm02 = _rsnum1;
+            parms1.parm03 = _shetnum1;
+            parms1.parm04 = _mapref1;
+            parms1.parm05 = _mapurl1;
+            parms1.parm06 = _usrid1;
+            parms1.parm07 = _usrses1;
+            parms1.parm08 = _termid1;
+            parms1.parm10 = _AddEdit1;
+            return parms1;
         }
 
         // function to make dataset from datagrid items to to add data entities
@@ -769,19 +769,19 @@ namespace LandSurveyUil
            string _usrid1, string _usrses1, string _termid1, string _addEdit1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
-            rptKLR1.ProcID = "UPDATE_SURVEYINF01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _rsname1;
-            rptKLR1.parm03 = _rsdesc1;
-            rptKLR1.parm04 = _rsstatus1;
-            rptKLR1.parm05 = _usrid1;
-            rptKLR1.parm06 = _usrses1;
-            rptKLR1.parm07 = _termid1;
-            rptKLR1.parm10 = _addEdit1;
-            return rptKLR1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
+            parms1.ProcID = "UPDATE_SURVEYINF01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _rsname1;
+            parms1.parm03 = _rsdesc1;
+            parms1.parm04 = _rsstatus1;
+            parms1.parm05 = _usrid1;
+            parms1.parm06 = _usrses1;
+            parms1.parm07 = _termid1;
+            parms1.parm10 = _addEdit1;
+            return parms1;
         }
 
         // get ReportParam for the update MouzaSurveyInf 
@@ -791,22 +791,22 @@ namespace LandSurveyUil
            string _usrid1, string _usrses1, string _termid1, string _addEdit1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
-            rptKLR1.ProcID = "UPDATE_SURVEYMOUZA01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _startdat1;
-            rptKLR1.parm04 = _finishdat1;
-            rptKLR1.parm05 = _ursstatus1;
-            rptKLR1.parm06 = _remarks1; 
-            rptKLR1.parm07 = _usrid1;
-            rptKLR1.parm08 = _usrses1;
-            rptKLR1.parm09 = _termid1;
-            rptKLR1.parm10 = _addEdit1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
+            parms1.ProcID = "UPDATE_SURVEYMOUZA01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _startdat1;
+            parms1.parm04 = _finishdat1;
+            parms1.parm05 = _ursstatus1;
+            parms1.parm06 = _remarks1; 
+            parms1.parm07 = _usrid1;
+            parms1.parm08 = _usrses1;
+            parms1.parm09 = _termid1;
+            parms1.parm10 = _addEdit1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the survey info 
@@ -878,19 +878,19 @@ namespace LandSurveyUil
             // get dataset containing all params to update in khatinfo
             DataSet parmXml01 = GetUserKhatDataSetForUpdate(_userKhatList1, _userKhatSumList1);
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
-            rptKLR1.ProcID = "UPDATE_USRKHTASIGN01";
-            rptKLR1.parmXml01 = parmXml01;
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _khtstatus1;
-            rptKLR1.parm04 = _usrid1;
-            rptKLR1.parm05 = _usrses1;
-            rptKLR1.parm06 = _termid1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
+            parms1.ProcID = "UPDATE_USRKHTASIGN01";
+            parms1.parmXml01 = parmXml01;
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _khtstatus1;
+            parms1.parm04 = _usrid1;
+            parms1.parm05 = _usrses1;
+            parms1.parm06 = _termid1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the userkhatianlist 
@@ -899,16 +899,16 @@ namespace LandSurveyUil
            string _khtstatus1, string _userid1 = "")
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
-            rptKLR1.ProcID = "USERKHATIANLIST01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _khtstatus1;
-            rptKLR1.parm04 = _userid1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
+            parms1.ProcID = "USERKHATIANLIST01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _khtstatus1;
+            parms1.parm04 = _userid1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the khatian entry progress list 
@@ -916,15 +916,15 @@ namespace LandSurveyUil
           string _CompCode, string _rsnum1, string _unitcod1, string _khtstatus1)
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
-            rptKLR1.ProcID = "MOUZAKHATENTRYLIST01";
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
-            rptKLR1.parm03 = _khtstatus1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_01";
+            parms1.ProcID = "MOUZAKHATENTRYLIST01";
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
+            parms1.parm03 = _khtstatus1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // get ReportParam for the khatian search 
@@ -937,29 +937,29 @@ namespace LandSurveyUil
             string _15csdagno1 = "%", string _16ltcode1 = "%", string _17phone01a = "%")
         {
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
-            rptKLR1.ProcID = "KHATSEARCH01";
-            rptKLR1.parm01 = _01rsnum1;
-            rptKLR1.parm02 = _02unitcod1;
-            rptKLR1.parm03 = _03khatnum1;
-            rptKLR1.parm04 = _04khtstatus1;
-            rptKLR1.parm05 = _05owner1;
-            rptKLR1.parm06 = _06father1;
-            rptKLR1.parm07 = _07mother1;
-            rptKLR1.parm08 = _08spouse1;
-            rptKLR1.parm09 = _09nid1;
-            rptKLR1.parm10 = _10breg1;
-            rptKLR1.parm11 = _11addr1;
-            rptKLR1.parm12 = _12dagno1;
-            rptKLR1.parm13 = _13skhatnum1;
-            rptKLR1.parm14 = _14sdagno1;
-            rptKLR1.parm15 = _15csdagno1;
-            rptKLR1.parm16 = _16ltcode1;
-            rptKLR1.parm17 = _17phone01a;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_REPORT_KHATIAN_02";
+            parms1.ProcID = "KHATSEARCH01";
+            parms1.parm01 = _01rsnum1;
+            parms1.parm02 = _02unitcod1;
+            parms1.parm03 = _03khatnum1;
+            parms1.parm04 = _04khtstatus1;
+            parms1.parm05 = _05owner1;
+            parms1.parm06 = _06father1;
+            parms1.parm07 = _07mother1;
+            parms1.parm08 = _08spouse1;
+            parms1.parm09 = _09nid1;
+            parms1.parm10 = _10breg1;
+            parms1.parm11 = _11addr1;
+            parms1.parm12 = _12dagno1;
+            parms1.parm13 = _13skhatnum1;
+            parms1.parm14 = _14sdagno1;
+            parms1.parm15 = _15csdagno1;
+            parms1.parm16 = _16ltcode1;
+            parms1.parm17 = _17phone01a;
 
-            return rptKLR1;
+            return parms1;
         }
 
         // function to make dataset from datagrid items for the khatian final publication
@@ -995,15 +995,15 @@ namespace LandSurveyUil
             // get dataset containing all params to update in khatinfo
             DataSet parmXml01 = GetKhatDataSetForFinalUpdate(_KhatList1);
             // create the report parameter instance
-            ProcessAccessParams rptKLR1 = new ProcessAccessParams();
-            rptKLR1.comCod = _CompCode;
-            rptKLR1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
-            rptKLR1.ProcID = "FINALPUB_KHATIAN_INFO01";
-            rptKLR1.parmXml01 = parmXml01;
-            rptKLR1.parm01 = _rsnum1;
-            rptKLR1.parm02 = _unitcod1;
+            ProcessAccessParams parms1 = new ProcessAccessParams();
+            parms1.comCod = _CompCode;
+            parms1.ProcName = "dbo_lis.SP_LIS_ENTRY_KHATIAN_01";
+            parms1.ProcID = "FINALPUB_KHATIAN_INFO01";
+            parms1.parmXml01 = parmXml01;
+            parms1.parm01 = _rsnum1;
+            parms1.parm02 = _unitcod1;
 
-            return rptKLR1;
+            return parms1;
         }
 
         [Serializable()]
